@@ -13,7 +13,6 @@ using DotNetPluginCommon;
 using VeldaTor;
 using VeldaTor.Classes;
 using VeldaTor.Properties;
-using DotNetPluginCommon.Ext;
 
 namespace VeldaTor
 {
@@ -959,7 +958,7 @@ namespace VeldaTor
 
 		private void btnParameter_Click(System.Object sender, System.EventArgs e)
 		{
-			using (VeldaTor.ParameterForm f = new ParameterForm(     EnableEdit, txtXmlFilePath.Text)) {
+			using (ParameterForm f = new ParameterForm(     EnableEdit, txtXmlFilePath.Text)) {
 				if (f.ShowDialog() == DialogResult.OK) {
 					// All three parameter buttons share ParametersList. Each OK replaces the whole
 					// list with the dialog's Params.
@@ -971,7 +970,7 @@ namespace VeldaTor
 
 		private void btnParameterVal_Click(System.Object sender, System.EventArgs e)
 		{
-			using (VeldaTor.ParameterForm f = new ParameterForm(     EnableEdit, txtXmlFilePath.Text)) {
+			using (ParameterForm f = new ParameterForm(     EnableEdit, txtXmlFilePath.Text)) {
 				if (f.ShowDialog() == DialogResult.OK) {
 					ParametersList = new List<AddParameter>();
 					ParametersList = f.Params;
@@ -981,7 +980,7 @@ namespace VeldaTor
 
 		private void btnParameterPost_Click(System.Object sender, System.EventArgs e)
 		{
-			using (VeldaTor.ParameterForm f = new ParameterForm(     EnableEdit, txtXmlFilePath.Text)) {
+			using (ParameterForm f = new ParameterForm(     EnableEdit, txtXmlFilePath.Text)) {
 				if (f.ShowDialog() == DialogResult.OK) {
 					ParametersList = new List<AddParameter>();
 					ParametersList = f.Params;
