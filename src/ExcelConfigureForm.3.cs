@@ -109,8 +109,15 @@ namespace VeldaTor
 								foreach (XmlNode node3sql in node3.SelectNodes("ValidityImportValue")) {
 									fpath2 = node3sql["FilePathSelectValidXml"].InnerText;
 									desc2 = node3sql["DescriptionSelectValidXml"].InnerText;
+									// As on opening the screen: the row's Tag and icon tell whether
+									// the script can be ignored.
+									bool ignoreable = false;
+									if (node3sql["IgnoreableValid"] != null) {
+										Boolean.TryParse(node3sql["IgnoreableValid"].InnerText, out ignoreable);
+									}
 									if (fpath2 != "") {
-										grdValidity.Rows.Add(desc2, fpath2);
+										int row = grdValidity.Rows.Add(desc2, fpath2, new Icon(ignoreable ? Resources.Ignoreable2 : Resources.NoIgnorable, 16, 16));
+										grdValidity.Rows[row].Tag = ignoreable;
 									}
 								}
 							}
@@ -861,7 +868,7 @@ namespace VeldaTor
 				lblEncoding.Visible = true;
 				// Selecting a text type also resets the sample path and ExcelPath, so a preview
 				// built for the other file type is not reused.
-				cmbTextType.SelectedItem = "جداکننده";
+				cmbTextType.SelectedItem = "با جدا کننده";
 				ExcelPath = "";
 				ExcelFilepath = "";
 				cmbTextType.Visible = true;
