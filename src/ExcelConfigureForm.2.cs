@@ -87,7 +87,7 @@ namespace VeldaTor
                             {
                                 if (cmbTextType.Text == "با جدا کننده")
                                 {
-                                    cmbDelimiter.SelectedItem = strDelimiter;
+                                    cmbDelimiter.Text = strDelimiter;
                                 }
                                 if (cmbTextType.Text == "اندازه ثابت")
                                 {

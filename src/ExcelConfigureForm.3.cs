@@ -83,7 +83,7 @@ namespace VeldaTor
                                 cmbTextType.SelectedItem = strTextType;
 								if (strType == "متنی") {
 									if (cmbTextType.Text == "با جدا کننده") {
-										cmbDelimiter.SelectedItem = strDelimiter;
+										cmbDelimiter.Text = strDelimiter;
 									}
 									if (cmbTextType.Text == "اندازه ثابت") {
 										txtSep.Text = strTextSep;

@@ -71,7 +71,8 @@ namespace VeldaTor.Tests
                     return;
                 Application.Idle -= idle;
                 act(form);
-                if (form.Visible && form.Modal)
+                // A DialogResult set by act closes the dialog on its own; Mono keeps it visible until then.
+                if (form.Visible && form.Modal && form.DialogResult == DialogResult.None)
                     form.DialogResult = DialogResult.Cancel;
             };
             Application.Idle += idle;
