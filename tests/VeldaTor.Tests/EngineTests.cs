@@ -140,6 +140,13 @@ namespace VeldaTor.Tests
         [Fact]
         public void SaveTextToExcelPutsEachCellAtItsRowAndColumn()
         {
+            // In a fresh home folder, saving one setting keeps the others' defaults: the driver is still the Excel library.
+            string home = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+            foreach (string file in Directory.GetFiles(home, "user.config", SearchOption.AllDirectories).Where(f => f.Contains("VeldaTor.Tests")))
+                File.Delete(file);
+            Properties.Settings.Default.Reload();
+            TableFieldInfo.GetFieldsNameType("UD_Text");
+            Properties.Settings.Default.Reload();
             string path = Path.Combine(TempDir(), "text.xlsx");
             Assert.True(TableFieldInfo.SaveTextToExcel(path, new List<ExcelFields> {
                 new ExcelFields { Row = 0, Column = 0, strText = "a" }, new ExcelFields { Row = 1, Column = 2, strText = "ج" } }), string.Join(";", Messages));
