@@ -564,6 +564,11 @@ namespace VeldaTor
                 // passed in, that path is overwritten instead.
                 if (string.IsNullOrEmpty(_PreviewFile))//از داخل فرم کانفیگوره این کار انجام شue است
                 {
+                    // The screen's previous temp workbook goes first, so it keeps at most one.
+                    if (!string.IsNullOrEmpty(ExcelPath) && File.Exists(ExcelPath))
+                    {
+                        File.Delete(ExcelPath);
+                    }
                     Random random = new Random();
                     // The first guess is drawn from 80–119, and retries from 80–199. If all those
                     // names exist, the loop never ends.
