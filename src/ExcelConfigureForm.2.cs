@@ -670,12 +670,16 @@ namespace VeldaTor
                 if (!(ExportXml()))
                 {
                     this.DialogResult = DialogResult.None;
+                    return;
                 }
             }
             else if (!string.IsNullOrEmpty(txtXmlFilePath.Text))
             {
                 FilePath = txtXmlFilePath.Text;
             }
+            // btnOK has no DialogResult of its own: Mono closes a modal form with a button's
+            // DialogResult before its Click runs, so the screen closes here, once the checks passed.
+            this.DialogResult = DialogResult.OK;
             // ExcelPath is deleted only when no preview file was given.
             if (string.IsNullOrEmpty(_PreviewFile) && !string.IsNullOrEmpty(ExcelPath) && File.Exists(ExcelPath))
             {

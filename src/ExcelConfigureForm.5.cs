@@ -200,7 +200,11 @@ namespace VeldaTor
         {
             TableFieldInfo field = lstTableFields.SelectedItem as TableFieldInfo;
             if (rdDefaultValue.Checked && EnableEdit && field != null)
+            {
                 field.SourceType = ColumnSourceType.DefaultValue;
+                // The mask's text, an empty date mask too, becomes the default, so OK can check it.
+                field.DefaultValue = maskDefaultValue.Text;
+            }
         }
 
         private void cmbExcel_SelectedIndexChanged(object sender, EventArgs e)

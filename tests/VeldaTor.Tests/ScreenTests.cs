@@ -54,6 +54,34 @@ namespace VeldaTor.Tests
             return form;
         }
 
+        /// <summary>Shows the screen modally and runs each step in its own turn of its message loop, as a user's clicks come; returns how it closed.</summary>
+        DialogResult ShowDialog(string model, params Action[] steps)
+        {
+            VeldaTorSettings.FilePath = model;
+            forms.Add(form = new ExcelConfigureForm());
+            Queue<Action> queue = new Queue<Action>(steps);
+            Exception failed = null;
+            using (Timer timer = new Timer { Interval = 10 })
+            {
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    try { queue.Dequeue()(); }
+                    catch (Exception ex) { failed = ex; }
+                    if (failed == null && queue.Count > 0)
+                        timer.Start();
+                    else if (form.DialogResult == DialogResult.None)
+                        form.DialogResult = DialogResult.Abort;
+                };
+                form.Shown += (s, e) => timer.Start();
+                DialogResult result = form.ShowDialog();
+                if (failed != null)
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failed).Throw();
+                Assert.Empty(queue);
+                return result;
+            }
+        }
+
         T G<T>(string name) { return Get<T>(form, name); }
 
         static T In<T>(Control dialog, string name) where T : Control { return Find<T>(dialog, c => c.Name == name); }
@@ -343,6 +371,12 @@ namespace VeldaTor.Tests
             Assert.Equal(text, G<TextBox>("txtSampleFilePath").Text);
             Assert.Equal(new[] { first + "|" + second, "alone|" }, Preview());
             Assert.Empty(Messages);
+            // A re-read replaces the screen's temp workbook rather than adding one.
+            string book = form.ExcelPath;
+            G<ComboBox>("cmbDelimiter").Text = "#";
+            Assert.False(File.Exists(book));
+            Assert.True(File.Exists(form.ExcelPath));
+            Assert.Equal(new[] { "1,2;3\t4 5|6", "alone" }, Preview());
         }
 
         [Fact]
@@ -649,46 +683,41 @@ namespace VeldaTor.Tests
         {
             Query("DROP TABLE IF EXISTS UD_Screen10; CREATE TABLE UD_Screen10 (Title nvarchar(50))");
             string model = Model(TempDir(), "", Field("Code", "int", "4", "Excel") + Field("Num", "int", "4", "IncDefaultValue")
-                + Field("Made", "datetime", "8", "DefaultValue", "", "    /  /") + Field("Paid", "datetime", "8", "DefaultValue", "", "  /  /"));
-            Open(model, edit: true);
-            ListBox list = G<ListBox>("lstTableFields");
-            Action<string> refused = message =>
+                + Field("Made", "datetime", "8", "DefaultValue", "", "    /  /") + Field("Paid", "datetime", "8", "Excel", "A"));
+            ListBox list = null;
+            // Each failed check is one click on the shown screen; the next step runs only while it is still open.
+            Func<string, Action> refused = message => () =>
             {
                 Messages.Clear();
                 G<Button>("btnOK").PerformClick();
                 Assert.Equal(DialogResult.None, form.DialogResult);
                 Assert.Contains(message, Messages.Single());
             };
-            refused("ستون اکسلی برای Code");
-            list.SelectedIndex = 0;
-            G<ComboBox>("cmbExcel").SelectedItem = "A";
-            refused("مقداری برای فیلد Num");
-            list.SelectedIndex = 1;
-            G<TextBox>("txtIncDefaultVal").Text = "5";
-            refused("Made");
-            list.SelectedIndex = 2;
-            G<MaskedTextBox>("maskDefaultValue").Text = "03212014";
-            refused("Paid");
-            list.SelectedIndex = 3;
-            G<MaskedTextBox>("maskDefaultValue").Text = "03212014";
-            refused("نام جدول");
-            G<ComboBox>("cmbTable").SelectedItem = "UD_Screen10";
-            Click(form, "btnNew_Click");
-            refused("مسیر فایل مدل");
-            G<TextBox>("txtXmlFilePath").Text = model;
-            refused("نام فایل مدل");
-            G<TextBox>("txtModelName").Text = "بررسی";
-            G<ComboBox>("cmbType").SelectedItem = Text;
-            G<ComboBox>("cmbDelimiter").Text = "";
-            refused("جداکننده");
-            G<ComboBox>("cmbTextType").SelectedItem = Fixed;
-            refused("تعداد کاراکتر هر ستون");
-            G<TextBox>("txtSep").Text = "5, 10";
-            refused("فرمت اندازه کاراکترها اشتباه است");
-            G<TextBox>("txtSep").Text = "5,10";
-            Messages.Clear();
-            G<Button>("btnOK").PerformClick();
-            Assert.Equal(DialogResult.OK, form.DialogResult);
+            DialogResult result = ShowDialog(model,
+                () => { AltW(true); list = G<ListBox>("lstTableFields"); },
+                refused("ستون اکسلی برای Code"),
+                () => { list.SelectedIndex = 0; G<ComboBox>("cmbExcel").SelectedItem = "A"; },
+                refused("مقداری برای فیلد Num"),
+                () => { list.SelectedIndex = 1; G<TextBox>("txtIncDefaultVal").Text = "5"; },
+                refused("Made"),
+                () => { list.SelectedIndex = 2; G<MaskedTextBox>("maskDefaultValue").Text = "03212014"; },
+                // A date field switched to a default value with nothing typed holds the empty mask.
+                () => { list.SelectedIndex = 3; G<RadioButton>("rdDefaultValue").PerformClick(); },
+                refused("Paid"),
+                () => G<MaskedTextBox>("maskDefaultValue").Text = "03212014",
+                refused("نام جدول"),
+                () => { G<ComboBox>("cmbTable").SelectedItem = "UD_Screen10"; Click(form, "btnNew_Click"); },
+                refused("مسیر فایل مدل"),
+                () => G<TextBox>("txtXmlFilePath").Text = model,
+                refused("نام فایل مدل"),
+                () => { G<TextBox>("txtModelName").Text = "بررسی"; G<ComboBox>("cmbType").SelectedItem = Text; G<ComboBox>("cmbDelimiter").Text = ""; },
+                refused("جداکننده"),
+                () => G<ComboBox>("cmbTextType").SelectedItem = Fixed,
+                refused("تعداد کاراکتر هر ستون"),
+                () => G<TextBox>("txtSep").Text = "5, 10",
+                refused("فرمت اندازه کاراکترها اشتباه است"),
+                () => { G<TextBox>("txtSep").Text = "5,10"; Messages.Clear(); G<Button>("btnOK").PerformClick(); });
+            Assert.Equal(DialogResult.OK, result);
             Assert.Empty(Messages);
             Assert.Equal("UD_Screen10|متنی|اندازه ثابت|5,10", Xml(model, "//Table/@Table") + "|" + Xml(model, "//Type") + "|" + Xml(model, "//TextType") + "|" + Xml(model, "//TextSep"));
         }
@@ -718,6 +747,7 @@ namespace VeldaTor.Tests
             Assert.False(AltW(true));
             Assert.True(form.EnableEdit);
             Assert.All(header, n => Assert.True(G<Control>(n).Enabled, n));
+            Assert.False(G<ComboBox>("cmbTable").Enabled);
             Click(form, "btnRemove_Click");
             Assert.Empty(grid.Rows);
             Assert.True(AltW(false));
