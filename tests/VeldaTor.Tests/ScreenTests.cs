@@ -372,10 +372,8 @@ namespace VeldaTor.Tests
             Assert.Equal(new[] { first + "|" + second, "alone|" }, Preview());
             Assert.Empty(Messages);
             // A re-read replaces the screen's temp workbook rather than adding one.
-            string book = form.ExcelPath;
             G<ComboBox>("cmbDelimiter").Text = "#";
-            Assert.False(File.Exists(book));
-            Assert.True(File.Exists(form.ExcelPath));
+            Assert.Equal(new[] { form.ExcelPath }, TempBooks().Except(temps));
             Assert.Equal(new[] { "1,2;3\t4 5|6", "alone" }, Preview());
         }
 
