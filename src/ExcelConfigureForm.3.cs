@@ -266,7 +266,7 @@ namespace VeldaTor
 
 			// Only non-empty text is stored. Clearing the box leaves the previous IncDefaultVal on
 			// the field.
-			if (rdIncDefaultVal.Checked && EnableEdit && !string.IsNullOrEmpty(txtIncDefaultVal.Text)) {
+			if (rdIncDefaultVal.Checked && EnableEdit && !string.IsNullOrEmpty(txtIncDefaultVal.Text) && lstTableFields.SelectedItem != null) {
 				(lstTableFields.SelectedItem as TableFieldInfo).IncDefaultVal = txtIncDefaultVal.Text;
 			}
 		}
@@ -305,7 +305,7 @@ namespace VeldaTor
 		private void maskDefaultValue_TextChanged(System.Object sender, System.EventArgs e)
 		{
 			TableFieldInfo selectedItem = lstTableFields.SelectedItem as TableFieldInfo;
-			if (rdDefaultValue.Checked) {
+			if (rdDefaultValue.Checked && selectedItem != null) {
 				if (EnableEdit == true) {
 					if (maskDefaultValue.Text != "") {
 						// Non-datetime fields drop the mask so free text can be typed. Datetime
@@ -327,7 +327,7 @@ namespace VeldaTor
 		{
 
 			// As above, an emptied box keeps the previous FormatDate.
-			if (EnableEdit && !string.IsNullOrEmpty(txtFormat.Text)) {
+			if (EnableEdit && !string.IsNullOrEmpty(txtFormat.Text) && lstTableFields.SelectedItem != null) {
 				(lstTableFields.SelectedItem as TableFieldInfo).FormatDate = txtFormat.Text;
 			}
 		}

@@ -30,14 +30,14 @@ namespace VeldaTor
             if (chkPersianNum.Checked)
             {
                 // EnableEdit guards against writing back while the checkbox is being set
-                // programmatically to show the selected field; a null SelectedItem or a
-                // non-TableFieldInfo item would throw here.
-                if (EnableEdit)
+                // programmatically to show the selected field; with no field selected there is
+                // nothing to write.
+                if (EnableEdit && lstTableFields.SelectedItem != null)
                 (lstTableFields.SelectedItem as TableFieldInfo).PersiaNum = 1;
             }
             else
             {
-                if (EnableEdit)
+                if (EnableEdit && lstTableFields.SelectedItem != null)
                 (lstTableFields.SelectedItem as TableFieldInfo).PersiaNum = 0;
             }
         }

@@ -315,6 +315,16 @@ namespace VeldaTor.Tests
             G<TextBox>("txtFormat").Text = "dd/MM/yyyy";
             G<CheckBox>("chkPersianNum").Checked = false;
             Assert.Equal("Made datetime 8 DefaultValue 03/21/2014   dd/MM/yyyy 0 Miladi", Describe(fields[2]));
+
+            // With no field selected, typing in the boxes writes nowhere and throws nothing.
+            list.SelectedIndex = -1;
+            before = fields.Select(Describe).ToArray();
+            G<MaskedTextBox>("maskDefaultValue").Text = "01012015";
+            G<TextBox>("txtFormat").Text = "yyyy";
+            G<CheckBox>("chkPersianNum").Checked = true;
+            G<RadioButton>("rdIncDefaultVal").Checked = true;
+            G<TextBox>("txtIncDefaultVal").Text = "9";
+            Assert.Equal(before, fields.Select(Describe));
         }
 
         // ---- 5. sample workbook
