@@ -918,8 +918,8 @@ namespace VeldaTor
             {
                 LoadSheetNames(FileName);
                 // Selects the sheet given by the 1-based input-sheet number. An index past the
-                // sheet count throws ArgumentOutOfRangeException, and only FileNotFoundException
-                // is caught here.
+                // sheet count, or no sheet names read, throws ArgumentOutOfRangeException, which is
+                // reported below.
                 cmbSampleSheet.SelectedIndex = (int)numInputSheet.Value - 1;
             }
             catch (FileNotFoundException ex)
@@ -929,6 +929,10 @@ namespace VeldaTor
                 {
                     DotNetPluginCommon.LanlafenMessageBox.Show("Please check Microsoft Office 2007 and its interop assemblies are properly installed on your system.");
                 }
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                DotNetPluginCommon.LanlafenMessageBox.Show("برگه ورودی " + numInputSheet.Value + " در فایل نمونه وجود ندارد");
             }
         }
 

@@ -361,6 +361,10 @@ namespace VeldaTor.Tests
             G<NumericUpDown>("numSampleSheet").Value = 1;
             Assert.Equal(5, Preview().Length);
             Assert.Empty(Messages);
+            // An input sheet past the workbook's last one is reported, not thrown.
+            G<NumericUpDown>("numInputSheet").Value = 3;
+            LoadSample(book);
+            Assert.Contains("برگه ورودی 3", Messages.Single());
         }
 
         // ---- 6. sample text files
