@@ -520,6 +520,7 @@ namespace VeldaTor
                     TextImportProgressForm.HideWaitMessage();
                     return;
                 }
+                BAuto = true;
                 switch (cmbEncoding.Text)
                 {
                     case "ANSI":
@@ -534,9 +535,9 @@ namespace VeldaTor
                         Enc = Encoding.UTF8;
                         break;
                     case "تشخیص اتوماتیک":
-                        // Makes the readers detect the encoding from the byte order mark.
-                        // GetFileTextList sets this back to true, but the fixed-width path does
-                        // not, so detection stays on for later fixed-width loads.
+                        // Makes the readers detect the encoding from the byte order mark. Each
+                        // read sets BAuto back to true above, so detection holds for this read
+                        // only.
                         BAuto = false;
                         break;
 

@@ -424,6 +424,14 @@ namespace VeldaTor.Tests
             Assert.NotEqual(new[] { "سلام|دوست" }, Preview());
             G<ComboBox>("cmbEncoding").SelectedItem = "UTF-8";
             Assert.Equal(new[] { "سلام|دوست" }, Preview());
+            // Automatic detection holds for its own read: a fixed-width re-read in ANSI is read as ANSI.
+            G<ComboBox>("cmbTextType").SelectedItem = Fixed;
+            G<TextBox>("txtSep").Text = "4";
+            G<ComboBox>("cmbEncoding").SelectedItem = "تشخیص اتوماتیک";
+            LoadSample(ansi);
+            G<ComboBox>("cmbEncoding").SelectedItem = "ANSI";
+            Click(form, "btnRefresh_Click");
+            Assert.Equal(new[] { "سلام|,دوست" }, Preview());
             Assert.Empty(Messages);
         }
 
