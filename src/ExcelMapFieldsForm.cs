@@ -41,14 +41,14 @@ namespace VeldaTor
         }
 
         /// <summary>
-        /// Matching the column together with " = " keeps column "A" from selecting an "AB = ..."
-        /// entry.
+        /// Matching the whole "column = field name" entry keeps column "A" from selecting an
+        /// "AB = ..." entry, and a field from selecting another field's entry on the same column.
         /// </summary>
         private void ActivateCorrespondingConnection()
         {
             for (int i = 0; i < lstConnections.Items.Count; i++)
             {
-                if (lstConnections.Items[i].ToString().IndexOf(lstExeclColumns.Text + " = ") == 0)
+                if (lstConnections.Items[i].ToString() == lstExeclColumns.Text + " = " + lstTableFields.Text)
                 {
                     lstConnections.SelectedIndex = i;
                     break;

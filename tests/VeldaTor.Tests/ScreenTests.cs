@@ -463,11 +463,15 @@ namespace VeldaTor.Tests
         [Fact]
         public void UnlinkingClearsTheColumnAndAConnectionSelectsItsColumnAndField()
         {
-            Open(Model(TempDir(), "UD_Screen7", Field("Code", "int", "4", "Excel", "AB") + Field("Title", "nvarchar", "100", "Excel", "A")), edit: true);
+            Open(Model(TempDir(), "UD_Screen7", Field("Code", "int", "4", "Excel", "AB") + Field("Title", "nvarchar", "100", "Excel", "A")
+                + Field("Name", "nvarchar", "100", "Excel", "A")), edit: true);
             List<string> seen = new List<string>();
             OnDialog<ExcelMapFieldsForm>(m =>
             {
                 ListBox fields = In<ListBox>(m, "lstTableFields"), columns = In<ListBox>(m, "lstExeclColumns"), connections = In<ListBox>(m, "lstConnections");
+                // Of two fields on one column, the selected one keeps its selection and its own connection.
+                fields.SelectedIndex = 2;
+                seen.Add(fields.Text + "/" + connections.Text);
                 fields.SelectedIndex = 1;
                 seen.Add(columns.Text + "/" + connections.Text);
                 In<Button>(m, "btnUnlink").PerformClick();
@@ -476,7 +480,7 @@ namespace VeldaTor.Tests
                 seen.Add(columns.Text + "/" + fields.Text);
             });
             Click(form, "btnMapFields_Click");
-            Assert.Equal(new[] { "A/A = Title", "AB = Code/True", "AB/Code" }, seen);
+            Assert.Equal(new[] { "Name/A = Name", "A/A = Title", "AB = Code,A = Name/True", "AB/Code" }, seen);
             Assert.Equal("Title nvarchar DefaultValue", Fields()[1]);
         }
 
