@@ -374,6 +374,7 @@ namespace VeldaTor
                                 Value = _Param["Value"].InnerText;
                                 PersianName = _Param["PersianName"].InnerText;
 
+                                ValueType = "";
                                 if (_Param.SelectNodes("ValueType").Count != 0)
                                 {
                                     ValueType = _Param["ValueType"].InnerText;
@@ -407,6 +408,7 @@ namespace VeldaTor
                                 Parameter = _Param["ParameterText"].InnerText;
                                 Value = _Param["Value"].InnerText;
                                 PersianName = _Param["PersianName"].InnerText;
+                                ValueType = "";
                                 if (_Param.SelectNodes("ValueType").Count != 0)
                                 {
                                     ValueType = _Param["ValueType"].InnerText;
@@ -437,6 +439,7 @@ namespace VeldaTor
                             Parameter = _Param["ParameterText"].InnerText;
                             Value = _Param["Value"].InnerText;
                             PersianName = _Param["PersianName"].InnerText;
+                            ValueType = "";
                             if (_Param.SelectNodes("ValueType").Count != 0 && _Param.SelectNodes("ValueType").Count != 0)
                             {
                                 ValueType = _Param["ValueType"].InnerText;

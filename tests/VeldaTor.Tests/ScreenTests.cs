@@ -603,12 +603,14 @@ namespace VeldaTor.Tests
             string dir = TempDir();
             string model = Model(dir, "UD_Screen22", "", parameters: new[] { new[] { "@pFrom", "01/01/2015", "از", Date } });
             File.WriteAllText(Path.Combine(dir, "Model.Param.xml"), "<ImportModel><Parameters><Parameter><ParameterText>@pFrom</ParameterText>"
-                + "<Value>03/21/2014</Value><PersianName>از</PersianName><ValueType>تاریخ</ValueType></Parameter></Parameters></ImportModel>");
+                + "<Value>03/21/2014</Value><PersianName>از</PersianName><ValueType>تاریخ</ValueType></Parameter>"
+                + "<Parameter><ParameterText>@pN</ParameterText><Value>5</Value><PersianName>ن</PersianName></Parameter></Parameters></ImportModel>");
             ParameterForm run = new ParameterForm(false, model, true);
             forms.Add(run);
             run.Show();
             DataGridView grid = In<DataGridView>(run, "grdParameter");
-            Assert.Equal(new[] { "@pFrom 1393/01/01 از تاریخ" }, Rows(grid));
+            // A parameter without a type takes none from the one before it.
+            Assert.Equal(new[] { "@pFrom 1393/01/01 از تاریخ", "@pN 5 ن " }, Rows(grid));
             grid.CurrentCell = grid.Rows[0].Cells[0];
             bool locked = false;
             OnDialog<EditParameterForm>(e =>
@@ -620,7 +622,7 @@ namespace VeldaTor.Tests
             Click(run, "btnReform_Click");
             Click(run, "btnOK_Click");
             Assert.True(locked);
-            Assert.Equal("@pFrom 03/21/2015", run.Params.Single().Parameter + " " + run.Params.Single().Value);
+            Assert.Equal(new[] { "@pFrom 03/21/2015 تاریخ", "@pN 5 " }, run.Params.Select(p => p.Parameter + " " + p.Value + " " + p.ValueType));
         }
 
         // ---- 10. save and OK
