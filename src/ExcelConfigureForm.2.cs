@@ -453,78 +453,87 @@ namespace VeldaTor
                 }
                 else
                 {
-                    excel.Visible = false;
-                    // helps read empty values from excel
-                    excel.UserControl = true;
-
-                    // The third argument opens the workbook read-only.
-                    Microsoft.Office.Interop.Excel.Workbook currentWorkbook = excel.Application.Workbooks.Open(FilePath, missing,
-                                                                         true, missing, missing, missing,
-                                                                         missing, missing, missing, true, missing, missing,
-                                                                         missing, missing, missing);
-
-                    // SheetNumber is 1-based here. If it is beyond the sheet count, the grid keeps
-                    // its previous content.
-                    if (SheetNumber <= currentWorkbook.Worksheets.Count)
+                    try
                     {
-                        var worksheet = (Microsoft.Office.Interop.Excel.Worksheet)currentWorkbook.Worksheets.get_Item(SheetNumber);
-                        int nRows = worksheet.UsedRange.Cells.Rows.Count;
-                        // A limit of -1 means no limit, so the used range decides the row count.
-                        if (limit != -1)
-                        {
-                            nRows = Math.Min(nRows, limit);
-                        }
-                        int nColumns = worksheet.UsedRange.Cells.Columns.Count;
-                        DataTable dt = new DataTable();
+                        excel.Visible = false;
+                        // helps read empty values from excel
+                        excel.UserControl = true;
 
-                        // Column headers are generated from the index ("A", "B", ...) rather than
-                        // read from the sheet, so that they match the letters stored in the field
-                        // mappings.
-                        for (int i = 0; i < nColumns; i++)
+                        // The third argument opens the workbook read-only.
+                        Microsoft.Office.Interop.Excel.Workbook currentWorkbook = excel.Application.Workbooks.Open(FilePath, missing,
+                                                                             true, missing, missing, missing,
+                                                                             missing, missing, missing, true, missing, missing,
+                                                                             missing, missing, missing);
+
+                        // SheetNumber is 1-based here. If it is beyond the sheet count, the grid keeps
+                        // its previous content.
+                        if (SheetNumber <= currentWorkbook.Worksheets.Count)
                         {
-                            string name = VeldaTor.ColumnIndexToColumnHeader(i);
-                            dt.Columns.Add(name, typeof(string));
-                        }
-                        for (int i = 0; i < nRows; i++)
-                        {
-                            dt.Rows.Add(dt.NewRow());
-                        }
-                        for (int i = 0; i < nRows; i++)
-                        {
-                            for (int j = 0; j < nColumns; j++)
+                            var worksheet = (Microsoft.Office.Interop.Excel.Worksheet)currentWorkbook.Worksheets.get_Item(SheetNumber);
+                            int nRows = worksheet.UsedRange.Cells.Rows.Count;
+                            // A limit of -1 means no limit, so the used range decides the row count.
+                            if (limit != -1)
                             {
-                                string startColumnLetter = VeldaTor.ColumnIndexToColumnHeader(j);
-                                int startRow = i + 1;
-                                int endRow = i + 1;
-                                Microsoft.Office.Interop.Excel.Range cellRange = worksheet.Cells.get_Range(startColumnLetter + startRow, startColumnLetter + endRow);
-                                // Excel stores dates as numbers (OLE Automation dates). A numeric
-                                // cell counts as a date when its number format contains a day,
-                                // month or year letter, and it is then written as MM/dd/yyyy. For
-                                // example, 45000 becomes 03/15/2023.
-                                if (cellRange.Value2 != null && cellRange.Value2.GetType() == typeof(double) && cellRange.NumberFormat != null && cellRange.NumberFormat.ToString().IndexOfAny(new char[] { 'm', 'M', 'y', 'Y', 'd', 'D' }) != -1)
+                                nRows = Math.Min(nRows, limit);
+                            }
+                            int nColumns = worksheet.UsedRange.Cells.Columns.Count;
+                            DataTable dt = new DataTable();
+
+                            // Column headers are generated from the index ("A", "B", ...) rather than
+                            // read from the sheet, so that they match the letters stored in the field
+                            // mappings.
+                            for (int i = 0; i < nColumns; i++)
+                            {
+                                string name = VeldaTor.ColumnIndexToColumnHeader(i);
+                                dt.Columns.Add(name, typeof(string));
+                            }
+                            for (int i = 0; i < nRows; i++)
+                            {
+                                dt.Rows.Add(dt.NewRow());
+                            }
+                            for (int i = 0; i < nRows; i++)
+                            {
+                                for (int j = 0; j < nColumns; j++)
                                 {
-                                    dt.Rows[i][j] = DateTime.FromOADate((double)cellRange.Value2).ToString("MM/dd/yyyy");
+                                    string startColumnLetter = VeldaTor.ColumnIndexToColumnHeader(j);
+                                    int startRow = i + 1;
+                                    int endRow = i + 1;
+                                    Microsoft.Office.Interop.Excel.Range cellRange = worksheet.Cells.get_Range(startColumnLetter + startRow, startColumnLetter + endRow);
+                                    // Excel stores dates as numbers (OLE Automation dates). A numeric
+                                    // cell counts as a date when its number format contains a day,
+                                    // month or year letter, and it is then written as MM/dd/yyyy. For
+                                    // example, 45000 becomes 03/15/2023.
+                                    if (cellRange.Value2 != null && cellRange.Value2.GetType() == typeof(double) && cellRange.NumberFormat != null && cellRange.NumberFormat.ToString().IndexOfAny(new char[] { 'm', 'M', 'y', 'Y', 'd', 'D' }) != -1)
+                                    {
+                                        dt.Rows[i][j] = DateTime.FromOADate((double)cellRange.Value2).ToString("MM/dd/yyyy");
+                                    }
+                                    else
+                                    {
+                                        dt.Rows[i][j] = cellRange.Value2 == null ? "" : cellRange.Value2.ToString();
+                                    }
+                                    // Each cell Range is a COM object. It is released immediately so
+                                    // that per-cell references do not build up over large sheets.
+                                    System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
                                 }
-                                else
-                                {
-                                    dt.Rows[i][j] = cellRange.Value2 == null ? "" : cellRange.Value2.ToString();
-                                }
-                                // Each cell Range is a COM object. It is released immediately so
-                                // that per-cell references do not build up over large sheets.
-                                System.Runtime.InteropServices.Marshal.ReleaseComObject(cellRange);
+                            }
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(worksheet);
+
+                            grdExcel.DataSource = dt;
+                            for (int i = 0; i < nColumns; i++)
+                            {
+                                grdExcel.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
                             }
                         }
-                        System.Runtime.InteropServices.Marshal.ReleaseComObject(worksheet);
-
-                        grdExcel.DataSource = dt;
-                        for (int i = 0; i < nColumns; i++)
-                        {
-                            grdExcel.Columns[i].SortMode = DataGridViewColumnSortMode.NotSortable;
-                        }
+                        // restore thread culture
+                        System.Threading.Thread.CurrentThread.CurrentCulture = preCulture;
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(currentWorkbook);
                     }
-                    // restore thread culture
-                    System.Threading.Thread.CurrentThread.CurrentCulture = preCulture;
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(currentWorkbook);
+                    catch (Exception ex)
+                    {
+                        // A workbook that can't be opened or read is reported; Excel is still quit below.
+                        System.Threading.Thread.CurrentThread.CurrentCulture = preCulture;
+                        LanlafenMessageBox.Show(ex.ToString());
+                    }
                 }
                 // The Excel process is quit and released whether or not the sheet existed, so that
                 // no hidden instance stays running.

@@ -1002,30 +1002,39 @@ namespace VeldaTor
                 }
                 else
                 {
-                    excel.Visible = false;
-                    excel.UserControl = true;
-                    // The two true arguments are ReadOnly and IgnoreReadOnlyRecommended, so the
-                    // sample is opened without locking it for editing or showing a prompt.
-                    Excel.Workbook xlWorkbook = excel.Application.Workbooks.Open(FilePath, misValue, true, misValue, misValue, misValue, misValue, misValue, misValue, true, misValue, misValue, misValue, misValue, misValue);
-                    cmbSampleSheet.Items.Clear();
-                    Thread.CurrentThread.CurrentCulture = oldCI;
-
-                    if (xlWorkbook.Worksheets.Count > 0)
+                    try
                     {
-                        for (int i = 0; i < xlWorkbook.Worksheets.Count; i++)
+                        excel.Visible = false;
+                        excel.UserControl = true;
+                        // The two true arguments are ReadOnly and IgnoreReadOnlyRecommended, so the
+                        // sample is opened without locking it for editing or showing a prompt.
+                        Excel.Workbook xlWorkbook = excel.Application.Workbooks.Open(FilePath, misValue, true, misValue, misValue, misValue, misValue, misValue, misValue, true, misValue, misValue, misValue, misValue, misValue);
+                        cmbSampleSheet.Items.Clear();
+                        Thread.CurrentThread.CurrentCulture = oldCI;
+
+                        if (xlWorkbook.Worksheets.Count > 0)
                         {
-                            // Worksheets are 1-based in Excel interop, hence i + 1. Each sheet's
-                            // COM reference is released straight away so Excel can exit.
-                            Excel.Worksheet xlWorkSheet = (Excel.Worksheet)xlWorkbook.Worksheets.get_Item(i + 1);
-                            cmbSampleSheet.Items.Add(xlWorkSheet.Name);
-                            System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkSheet);
+                            for (int i = 0; i < xlWorkbook.Worksheets.Count; i++)
+                            {
+                                // Worksheets are 1-based in Excel interop, hence i + 1. Each sheet's
+                                // COM reference is released straight away so Excel can exit.
+                                Excel.Worksheet xlWorkSheet = (Excel.Worksheet)xlWorkbook.Worksheets.get_Item(i + 1);
+                                cmbSampleSheet.Items.Add(xlWorkSheet.Name);
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkSheet);
+                            }
+                            numSampleSheet.Maximum = xlWorkbook.Worksheets.Count;
                         }
-                        numSampleSheet.Maximum = xlWorkbook.Worksheets.Count;
+                        System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkbook);
                     }
-                    System.Runtime.InteropServices.Marshal.ReleaseComObject(xlWorkbook);
+                    catch (Exception ex)
+                    {
+                        // A workbook that can't be opened or read is reported; Excel is still quit below.
+                        Thread.CurrentThread.CurrentCulture = oldCI;
+                        DotNetPluginCommon.LanlafenMessageBox.Show(ex.ToString());
+                    }
                 }
                 // Quit, then release and GC.Collect, so the hidden Excel process is not left
-                // running. This happens only on the success path: an exception from Open skips it.
+                // running, also after a workbook that could not be opened or read.
                 excel.Quit();
                 System.Runtime.InteropServices.Marshal.ReleaseComObject(excel);
                 excel = null;
