@@ -500,10 +500,11 @@ namespace VeldaTor
                                     int endRow = i + 1;
                                     Microsoft.Office.Interop.Excel.Range cellRange = worksheet.Cells.get_Range(startColumnLetter + startRow, startColumnLetter + endRow);
                                     // Excel stores dates as numbers (OLE Automation dates). A numeric
-                                    // cell counts as a date when its number format contains a day,
-                                    // month or year letter, and it is then written as MM/dd/yyyy. For
-                                    // example, 45000 becomes 03/15/2023.
-                                    if (cellRange.Value2 != null && cellRange.Value2.GetType() == typeof(double) && cellRange.NumberFormat != null && cellRange.NumberFormat.ToString().IndexOfAny(new char[] { 'm', 'M', 'y', 'Y', 'd', 'D' }) != -1)
+                                    // cell counts as a date when its number format, without bracketed
+                                    // codes such as [Red] and quoted text, contains a day, month or
+                                    // year letter, and it is then written as MM/dd/yyyy. For example,
+                                    // 45000 becomes 03/15/2023.
+                                    if (cellRange.Value2 != null && cellRange.Value2.GetType() == typeof(double) && cellRange.NumberFormat != null && Regex.Replace(cellRange.NumberFormat.ToString(), "\\[[^\\]]*\\]|\"[^\"]*\"", "").IndexOfAny(new char[] { 'm', 'M', 'y', 'Y', 'd', 'D' }) != -1)
                                     {
                                         dt.Rows[i][j] = DateTime.FromOADate((double)cellRange.Value2).ToString("MM/dd/yyyy");
                                     }
