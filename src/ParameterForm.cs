@@ -291,11 +291,12 @@ namespace VeldaTor
         }
 
         /// <summary>
-        /// With Edit set, editing is switched on only for this dialog and switched off again after
-        /// it closes.
+        /// With Edit set, editing is switched on only for this dialog and set back to what it was
+        /// after it closes, also when no row was selected.
         /// </summary>
         private void btnReform_Click(object sender, EventArgs e)
         {
+            Boolean _EnableEditBefore = this._EnableEdit;
             if (this.Edit == true)
                 this._EnableEdit = true;
 
@@ -328,11 +329,10 @@ namespace VeldaTor
                             this.grdParameter.Rows[_RowIndex].Cells[2].Value = _EditParamFrm.PersianName;
                             this.grdParameter.Rows[_RowIndex].Cells[3].Value = _EditParamFrm.ValueType;
                         }
-
-                    if (this.Edit == true)
-                        this._EnableEdit = false;
                 }
 
+                if (this.Edit == true)
+                    this._EnableEdit = _EnableEditBefore;
             }
         }
 
