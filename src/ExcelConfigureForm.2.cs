@@ -176,6 +176,7 @@ namespace VeldaTor
                             {
                                 string filepath = node1["FilePathSelectValidXml"].InnerText;
                                 string description = node1["DescriptionSelectValidXml"].InnerText;
+                                result = false;
                                 if (node1.SelectNodes("IgnoreableValid").Count != 0)
                                 {
                                     Boolean.TryParse(node1["IgnoreableValid"].InnerText,out result);
