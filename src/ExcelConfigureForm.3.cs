@@ -66,8 +66,8 @@ namespace VeldaTor
 							ExcelBugFix = true;
 							if (node.SelectNodes("ExcelBugFix").Count != 0) {
 								ExcelBugFix = (int.Parse(node["ExcelBugFix"].InnerText) == 1);
-								chkExcelBugFix.Checked = ExcelBugFix;
 							}
+							chkExcelBugFix.Checked = ExcelBugFix;
 
 							// Type is optional, but when it is present Delimiter, Encoding,
 							// TextType and TextSep must be present too. Older files without Type
