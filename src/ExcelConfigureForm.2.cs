@@ -774,11 +774,12 @@ namespace VeldaTor
                     regKey.SetValue("RecentFile10", NineString);
                     regKey.SetValue("RecentFile1", txtXmlFilePath.Text);
                 }
-                catch
+                catch (Exception ex)
                 {
-                    return;
+                    LanlafenMessageBox.Show(ex.Message);
                 }
             }
+            regKey.Close();
             SaveSettings();
 
         }
