@@ -369,6 +369,7 @@ namespace VeldaTor
         {
             if (chkNoOffice.Checked) // ClosedXml is used
             {
+                string tempFile = null;
                 try
                 {
                     // The driver must be in the same folder as this assembly.
@@ -378,7 +379,7 @@ namespace VeldaTor
                         LanlafenMessageBox.Show("فایل LanlafenClosedXMLDriver.exe در مسیر تدبیر قرار ندارد.");
                         return;
                     }
-                    string tempFile = Path.GetTempFileName();
+                    tempFile = Path.GetTempFileName();
                     Process p = new Process();
                     // Arguments sent to the driver are the source path, the temp output file, the
                     // zero-based sheet index (the form uses 1-based numbers), a 0, and the row
@@ -388,6 +389,7 @@ namespace VeldaTor
                     // Waits for the driver to finish, because the temp file is only complete once
                     // the process exits.
                     p.WaitForExit();
+                    p.Dispose();
                     using (TextReader r = new StreamReader(tempFile))
                     {
                         // The temp file holds the column count on its first line, then one line
@@ -431,11 +433,13 @@ namespace VeldaTor
                             }
                         }
                     }
-                    // The temp file is not deleted if reading it throws.
                     File.Delete(tempFile);
                 }
                 catch (Exception ex)
                 {
+                    // The temp file goes also when reading it throws.
+                    if (File.Exists(tempFile))
+                        File.Delete(tempFile);
                     LanlafenMessageBox.Show(ex.ToString());
                 }
             }

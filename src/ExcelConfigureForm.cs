@@ -944,6 +944,7 @@ namespace VeldaTor
         {
             if (chkNoOffice.Checked)
             {
+                string Result = null;
                 try
                 {
                     cmbSampleSheet.Items.Clear();
@@ -956,7 +957,7 @@ namespace VeldaTor
                         return;
                     }
 
-                    string Result = Path.GetTempFileName();
+                    Result = Path.GetTempFileName();
 
                     var proc = new Process();
                     // The paths are wrapped in quotes so they can contain spaces. WaitForExit
@@ -964,6 +965,7 @@ namespace VeldaTor
                     proc.StartInfo = new ProcessStartInfo(DriverFile, "sheetnames \"" + FilePath + "\" \"" + Result + "\"");
                     proc.Start();
                     proc.WaitForExit();
+                    proc.Dispose();
 
                     using (TextReader tr = new StreamReader(Result))
                     {
@@ -981,6 +983,8 @@ namespace VeldaTor
                 }
                 catch (Exception ex)
                 {
+                    if (File.Exists(Result))
+                        File.Delete(Result);
                     DotNetPluginCommon.LanlafenMessageBox.Show(ex.ToString());
                 }
             }
