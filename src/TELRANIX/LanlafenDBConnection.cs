@@ -192,6 +192,7 @@ namespace TELRANIX
             if (_Connection != null)
             {
                 _Connection.Dispose();
+                _Connection = null;
                 return true;
             }
             return false;

@@ -230,6 +230,9 @@ namespace VeldaTor.Tests
             Assert.NotNull(error);
             Assert.Null(LanlafenDBConnection.RetrieveSPRecords("UD_Absent", new string[0], new string[0], out error, out took));
             Assert.IsType<System.Data.SqlClient.SqlException>(error);
+            Assert.True(LanlafenDBConnection.Disconnect());
+            LanlafenDBConnection.RetrieveSPRecords("UD_Find", new[] { "@A", "@B" }, new[] { "x", "y" }, out error, out took);
+            Assert.Null(error);
         }
 
         [Fact]
