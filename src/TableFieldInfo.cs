@@ -152,7 +152,7 @@ namespace VeldaTor
             }
         }
 
-        public static void BeginTransact()
+        public static bool BeginTransact()
         {
             try
             {
@@ -165,11 +165,12 @@ namespace VeldaTor
             catch (Exception ex)
             {
                 LanlafenMessageBox.Show(ex.Message);
+                return false;
             }
-
+            return true;
         }
 
-        public static void CommitTransaction()
+        public static bool CommitTransaction()
         {
             try
             {
@@ -182,8 +183,9 @@ namespace VeldaTor
             catch (Exception ex)
             {
                 LanlafenMessageBox.Show(ex.Message);
+                return false;
             }
-
+            return true;
         }
 
         public static void RollbackTransaction()
@@ -548,7 +550,8 @@ namespace VeldaTor
                                     }
                                 }
                                 strXMLExecute = strFilePathXmlPost;
-                                BeginTransact();
+                                if (!BeginTransact())
+                                    return PostFlag = false;
                                 if (log)
                                 {
                                     logs.Add(DateTime.Now.ToShortTimeString() + " : " + "Database Name = " + _Connection.Database);
@@ -559,7 +562,8 @@ namespace VeldaTor
                                     cmd.CommandTimeout = 300;
                                     cmd.ExecuteNonQuery();
                                 }
-                                CommitTransaction();
+                                if (!CommitTransaction())
+                                    return PostFlag = false;
 
                             }
                             else
@@ -577,7 +581,8 @@ namespace VeldaTor
                                     }
                                 }
                                 strXMLExecute = strFilePathXmlPost;
-                                BeginTransact();
+                                if (!BeginTransact())
+                                    return PostFlag = false;
                                 if (log)
                                 {
                                     logs.Add(DateTime.Now.ToShortTimeString() + " : " + "Database Name = " + _Connection.Database);
@@ -590,7 +595,8 @@ namespace VeldaTor
                                 }
 
 
-                                CommitTransaction();
+                                if (!CommitTransaction())
+                                    return PostFlag = false;
                             }
                         }
                     }

@@ -131,8 +131,10 @@ namespace VeldaTor.Tests
             string dir = TempDir();
             string good = Model(dir, "UD_Post", "", post: new[] { new[] { "a.sql", "INSERT INTO UD_Post VALUES (@pV)" } }, parameters: new[] { new[] { "@pV", "1", "", "عدد" } }, name: "Good.xml");
             string bad = Model(dir, "UD_Post", "", post: new[] { new[] { "b.sql", "INSERT INTO UD_Post VALUES (2); INSERT INTO UD_Missing VALUES (3)" } }, name: "Bad.xml");
+            string undone = Model(dir, "UD_Post", "", post: new[] { new[] { "c.sql", "INSERT INTO UD_Post VALUES (4); ROLLBACK TRANSACTION" } }, name: "Undone.xml");
             Assert.True(TableFieldInfo.PostProcess(good, false, new List<string>()));
             Assert.False(TableFieldInfo.PostProcess(bad, false, new List<string>()));
+            Assert.False(TableFieldInfo.PostProcess(undone, false, new List<string>()));
             Assert.Equal(new[] { "1" }, Rows("SELECT V FROM UD_Post"));
             Assert.Contains(Messages, m => m.Contains("b"));
         }
