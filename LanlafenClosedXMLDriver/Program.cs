@@ -9,7 +9,8 @@ namespace LanlafenClosedXMLDriver
 {
     // Helper process of the plug-in for reading and writing .xlsx files with ClosedXML, used when
     // Office is not installed. The plug-in starts it and exchanges UTF-8 text files with it, one
-    // item per line:
+    // item per line; in the export input a value's backslashes and line breaks come escaped as
+    // \\, \r and \n:
     //   export "<xlsx>" "<in>"          in = column count, column names, then rows (count, values)
     //   exportnoheader "<xlsx>" "<in>"  in = rows only (count, values); row r goes to sheet row r+1
     //   sheetnames "<xlsx>" "<out>"     out = one sheet name per line, in workbook order
@@ -93,12 +94,24 @@ namespace LanlafenClosedXMLDriver
             return n;
         }
 
+        // Reads one escaped value: "\\" gives a backslash, "\r" and "\n" the line breaks.
         static string ReadValue(TextReader reader)
         {
             string line = reader.ReadLine();
             if (line == null)
                 throw new InvalidDataException("The input file ends in the middle of a row.");
-            return line;
+            StringBuilder value = new StringBuilder(line.Length);
+            for (int i = 0; i < line.Length; i++)
+            {
+                char c = line[i];
+                if (c == '\\' && i + 1 < line.Length)
+                {
+                    c = line[++i];
+                    c = c == 'r' ? '\r' : c == 'n' ? '\n' : c;
+                }
+                value.Append(c);
+            }
+            return value.ToString();
         }
 
         // Every value is stored as text, as typed: no number, date or formula detection.

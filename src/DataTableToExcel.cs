@@ -42,12 +42,13 @@ namespace VeldaTor
                     using (TextWriter writer = new StreamWriter(txtTemp))
                     {
                         // Temp file layout: a column-count line, then one name per line. Each row
-                        // then gets the count again, followed by one value per line.
+                        // then gets the count again, followed by one value per line. Names and
+                        // values go through ToDriverLine.
                         int numberOfColumns = tbl.Columns.Count;
                         writer.WriteLine(numberOfColumns.ToString());
                         for (int col = 0; col < tbl.Columns.Count; col++)
                         {
-                            writer.WriteLine(tbl.Columns[col].ColumnName);
+                            writer.WriteLine(ToDriverLine(tbl.Columns[col].ColumnName));
                         }
 
                         int prgrs = 0;
@@ -82,7 +83,7 @@ namespace VeldaTor
                             writer.WriteLine(numberOfColumns.ToString());
                             for (int j = 0; j < row.ItemArray.Length; j++)
                             {
-                                writer.WriteLine(row.ItemArray[j] == null ? "" : row.ItemArray[j].ToString());
+                                writer.WriteLine(row.ItemArray[j] == null ? "" : ToDriverLine(row.ItemArray[j].ToString()));
                             }
                         }
                     }
@@ -209,6 +210,15 @@ namespace VeldaTor
                     return false;
                 };
             }
+        }
+
+        /// <summary>
+        /// A name or value as one line of the driver's export input: a backslash becomes "\\", a
+        /// carriage return "\r" and a line feed "\n", which the driver turns back.
+        /// </summary>
+        internal static string ToDriverLine(string value)
+        {
+            return value == null ? "" : value.Replace("\\", "\\\\").Replace("\r", "\\r").Replace("\n", "\\n");
         }
     }
 }

@@ -801,7 +801,7 @@ namespace VeldaTor
                             tw.WriteLine(cc.ToString());
                             for (int j = 0; j < cc; j++)
                             {
-                                tw.WriteLine(sListBig[i][j]);
+                                tw.WriteLine(DataTableToExcel.ToDriverLine(sListBig[i][j]));
                             }
                         }
                     }

@@ -151,10 +151,12 @@ namespace VeldaTor.Tests
             Properties.Settings.Default.Reload();
             string path = Path.Combine(TempDir(), "text.xlsx");
             Assert.True(TableFieldInfo.SaveTextToExcel(path, new List<ExcelFields> {
-                new ExcelFields { Row = 0, Column = 0, strText = "a" }, new ExcelFields { Row = 1, Column = 2, strText = "ج" } }), string.Join(";", Messages));
+                new ExcelFields { Row = 0, Column = 0, strText = "a" }, new ExcelFields { Row = 1, Column = 2, strText = "ج" },
+                new ExcelFields { Row = 0, Column = 1, strText = "c:\\new\nline" } }), string.Join(";", Messages));
             using (XLWorkbook book = new XLWorkbook(path))
             {
                 Assert.Equal("a", book.Worksheet(1).Cell(1, 1).GetString());
+                Assert.Equal("c:\\new\nline", book.Worksheet(1).Cell(1, 2).GetString());
                 Assert.Equal("ج", book.Worksheet(1).Cell(2, 3).GetString());
                 Assert.Equal("", book.Worksheet(1).Cell(2, 1).GetString());
             }
@@ -184,6 +186,11 @@ namespace VeldaTor.Tests
             Assert.True(DataTableToExcel.Export(People(4), path, false, (p, finished, aborted, ok) => { calls.Add(p + " " + finished + " " + aborted + " " + ok); return true; }));
             Assert.Equal(new[] { "25 False False True", "50 False False True", "75 False False True", "100 False False True", "100 True False True" }, calls);
             Assert.Equal(new[] { "نام:Code", "ردیف0:0", "ردیف1:1", "ردیف2:2", "ردیف3:3" }, Sheet(path));
+            DataTable lines = People(2);
+            lines.Columns[0].ColumnName = "نام\nو نشان";
+            lines.Rows[0][0] = "c:\\new\nline";
+            Assert.True(DataTableToExcel.Export(lines, path, false));
+            Assert.Equal(new[] { "نام\nو نشان:Code", "c:\\new\nline:0", "ردیف1:1" }, Sheet(path));
         }
 
         [Fact]
