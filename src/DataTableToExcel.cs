@@ -29,6 +29,7 @@ namespace VeldaTor
             // Any other setting value uses Excel automation.
             if (Settings.Default.ExcelLibrary == "ClosedXML")
             {
+                string txtTemp = null;
                 try
                 {
                     // The helper must sit in the same folder as this assembly.
@@ -38,7 +39,7 @@ namespace VeldaTor
                         LanlafenMessageBox.Show("فایل LanlafenClosedXMLDriver.exe در مسیر تدبیر قرار ندارد.");
                         return false;
                     }
-                    string txtTemp = Path.GetTempFileName();
+                    txtTemp = Path.GetTempFileName();
                     using (TextWriter writer = new StreamWriter(txtTemp))
                     {
                         // Temp file layout: a column-count line, then one name per line. Each row
@@ -88,14 +89,19 @@ namespace VeldaTor
                         }
                     }
 
-                    Process closedXmlDriver = new Process();
-                    closedXmlDriver.StartInfo = new ProcessStartInfo(txtDriverLocation, "export \"" + FileName + "\" \"" + txtTemp + "\"");
-                    closedXmlDriver.Start();
-                    // Blocks until the helper exits, so the temp file is deleted only after the
-                    // helper has read it.
-                    closedXmlDriver.WaitForExit();
+                    using (Process closedXmlDriver = new Process())
+                    {
+                        closedXmlDriver.StartInfo = new ProcessStartInfo(txtDriverLocation, "export \"" + FileName + "\" \"" + txtTemp + "\"");
+                        closedXmlDriver.Start();
+                        // Blocks until the helper exits, so the temp file is deleted only after the
+                        // helper has read it.
+                        closedXmlDriver.WaitForExit();
 
-                    File.Delete(txtTemp);
+                        File.Delete(txtTemp);
+                        // The helper exits with 1 when it could not write the workbook.
+                        if (closedXmlDriver.ExitCode != 0)
+                            throw new Exception("فایل اکسل " + FileName + " ساخته نشد.");
+                    }
                     // An aborted export still runs on the rows written so far and returns true.
                     // The abort shows only in this final callback.
                     if (prgrsDelegate != null)
@@ -109,6 +115,8 @@ namespace VeldaTor
                     {
                         if (prgrsDelegate != null)
                             prgrsDelegate(100, true, bIsAborted, false);
+                        if (txtTemp != null)
+                            File.Delete(txtTemp);
                     }
                     catch (Exception subEx)
                     {

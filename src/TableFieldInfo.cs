@@ -750,6 +750,7 @@ namespace VeldaTor
             bool saveFlag = false;
             if (global::VeldaTor.Properties.Settings.Default.ExcelLibrary == "ClosedXML")
             {
+                string temp = null;
                 try
                 {
                     string strExeFilePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LanlafenClosedXMLDriver.exe");
@@ -792,7 +793,7 @@ namespace VeldaTor
                         sListBig[sList[i].Row][sList[i].Column] = sList[i].strText;
                     }
 
-                    string temp = System.IO.Path.GetTempFileName();
+                    temp = System.IO.Path.GetTempFileName();
                     using (System.IO.TextWriter tw = new System.IO.StreamWriter(temp))
                     {
                         int cc = maxColumn + 1;
@@ -806,15 +807,21 @@ namespace VeldaTor
                         }
                     }
 
-                    Process process = new Process();
-                    process.StartInfo = new ProcessStartInfo(strExeFilePath, "exportnoheader \"" + path + "\" \"" + temp + "\"");
-                    process.Start();
-                    process.WaitForExit();
-                    System.IO.File.Delete(temp);
+                    using (Process process = new Process())
+                    {
+                        process.StartInfo = new ProcessStartInfo(strExeFilePath, "exportnoheader \"" + path + "\" \"" + temp + "\"");
+                        process.Start();
+                        process.WaitForExit();
+                        System.IO.File.Delete(temp);
+                        if (process.ExitCode != 0)
+                            throw new Exception("فایل اکسل " + path + " ساخته نشد.");
+                    }
                     saveFlag = true;
                 }
                 catch (Exception exc)
                 {
+                    if (temp != null)
+                        System.IO.File.Delete(temp);
                     LanlafenMessageBox.Show(exc.Message, "مرحله تبدیل به اکسل خطا دارد و برنامه ادامه پیدا نمی کند");
                     saveFlag = false;
                 }

@@ -153,6 +153,7 @@ namespace VeldaTor.Tests
             Assert.True(TableFieldInfo.SaveTextToExcel(path, new List<ExcelFields> {
                 new ExcelFields { Row = 0, Column = 0, strText = "a" }, new ExcelFields { Row = 1, Column = 2, strText = "ج" },
                 new ExcelFields { Row = 0, Column = 1, strText = "c:\\new\nline" } }), string.Join(";", Messages));
+            Assert.False(TableFieldInfo.SaveTextToExcel(Path.Combine(path, "text.xlsx"), new List<ExcelFields> { new ExcelFields { strText = "a" } }));
             using (XLWorkbook book = new XLWorkbook(path))
             {
                 Assert.Equal("a", book.Worksheet(1).Cell(1, 1).GetString());
@@ -191,6 +192,7 @@ namespace VeldaTor.Tests
             lines.Rows[0][0] = "c:\\new\nline";
             Assert.True(DataTableToExcel.Export(lines, path, false));
             Assert.Equal(new[] { "نام\nو نشان:Code", "c:\\new\nline:0", "ردیف1:1" }, Sheet(path));
+            Assert.False(DataTableToExcel.Export(People(1), Path.Combine(path, "export.xlsx"), false));
         }
 
         [Fact]
