@@ -130,15 +130,17 @@ namespace VeldaTor
                 // Automation runs under en-US. The caller's culture is saved here and restored on
                 // both the success and the error path.
                 CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+                Excel.ApplicationClass excelapp = null;
+                Microsoft.Office.Interop.Excel.Workbook currentWorkbook = null;
                 try
                 {
                     CultureInfo cultureToBeSet = new CultureInfo("en-US");
                     Thread.CurrentThread.CurrentCulture = cultureToBeSet;
-                    Excel.ApplicationClass excelapp = new Excel.ApplicationClass();
+                    excelapp = new Excel.ApplicationClass();
 
 
                     //Using monothreaded feature of Excel
-                    Microsoft.Office.Interop.Excel.Workbook currentWorkbook = excelapp.Application.Workbooks.Add(Type.Missing);
+                    currentWorkbook = excelapp.Application.Workbooks.Add(Type.Missing);
                     excelapp.Columns.ColumnWidth = 30;
 
                     int numberOfColumns = tbl.Columns.Count;
@@ -210,6 +212,17 @@ namespace VeldaTor
                     {
                         if (prgrsDelegate != null)
                             prgrsDelegate(100, true, bIsAborted, false);
+                        // An Excel started before the error is quit and released as on success.
+                        if (excelapp != null)
+                        {
+                            if (currentWorkbook != null)
+                                currentWorkbook.Saved = true;
+                            excelapp.Quit();
+                            if (currentWorkbook != null)
+                                System.Runtime.InteropServices.Marshal.ReleaseComObject(currentWorkbook);
+                            System.Runtime.InteropServices.Marshal.ReleaseComObject(excelapp);
+                            GC.Collect();
+                        }
                     }
                     catch (Exception subEx)
                     {

@@ -867,6 +867,15 @@ namespace VeldaTor
                     Thread.CurrentThread.CurrentCulture = tempCulture;
                     LanlafenMessageBox.Show(exc.Message, "مرحله تبدیل به اکسل خطا دارد و برنامه ادامه پیدا نمی کند");
                     saveFlag = false;
+                    // Excel is closed and quit here too, or its hidden process stays after the release.
+                    try
+                    {
+                        if (XlBook != null) XlBook.Close(false, null, null);
+                        if (XlApp != null) XlApp.Quit();
+                    }
+                    catch (Exception)
+                    {
+                    }
                 }
                 finally
                 {
