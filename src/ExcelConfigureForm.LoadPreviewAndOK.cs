@@ -297,7 +297,7 @@ namespace VeldaTor
                 // Empty entries are skipped because the length-based comparison would treat them
                 // as the smallest column anyway, and the formula below needs at least one
                 // character.
-                if (!string.IsNullOrEmpty(item) && item.Length > 0 && IsExeclColumnGreaterThan(item, strMaxCol))
+                if (!string.IsNullOrEmpty(item) && item.Length > 0 && IsExcelColumnGreaterThan(item, strMaxCol))
                 {
                     strMaxCol = item;
                 }
@@ -333,7 +333,7 @@ namespace VeldaTor
         /// so "AA" comes after "Z". Names of equal length are compared character by character, so
         /// "AC" comes after "AB". Equal names return false. Surrounding spaces are ignored.
         /// </summary>
-        private bool IsExeclColumnGreaterThan(string strColumn1, string strColumn2)
+        private bool IsExcelColumnGreaterThan(string strColumn1, string strColumn2)
         {
             string _strColumn1 = strColumn1.Trim(), _strColumn2 = strColumn2.Trim();
             // Length decides first, because ordinary string ordering would put "Z" after "AA".
@@ -714,7 +714,7 @@ namespace VeldaTor
             }
             // First pass: if the model path is already listed, flag marks it and the list is left
             // as it is.
-            string[] MyValueName = regKey.GetValueNames(); // enumerate all valunames in MyReg-key
+            string[] MyValueName = regKey.GetValueNames(); // enumerate all value names in the key
             foreach (string value in MyValueName)
             {
                 if (regKey.GetValue(value).ToString() == txtXmlFilePath.Text)
@@ -741,7 +741,7 @@ namespace VeldaTor
                 {
                     //Recent File Of  1
                     Object firstObject = regKey.GetValue("RecentFile1");
-                    String OnString = firstObject.ToString();
+                    String OneString = firstObject.ToString();
                     //Recent File Of  2
                     Object firstObj = regKey.GetValue("RecentFile2");
                     String TwoString = firstObj.ToString();
@@ -767,7 +767,7 @@ namespace VeldaTor
                     Object firstObj7 = regKey.GetValue("RecentFile9");
                     String NineString = firstObj7.ToString();
 
-                    regKey.SetValue("RecentFile2", OnString);
+                    regKey.SetValue("RecentFile2", OneString);
                     regKey.SetValue("RecentFile3", TwoString);
                     regKey.SetValue("RecentFile4", ThreeString);
                     regKey.SetValue("RecentFile5", FourString);
@@ -797,7 +797,7 @@ namespace VeldaTor
         }
         #endregion
 
-        #region lnkMapFields
+        #region BtnMapFields
         private void btnMapFields_Click(object sender, EventArgs e)
         {
             if (EnableEdit)

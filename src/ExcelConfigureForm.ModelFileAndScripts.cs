@@ -189,7 +189,7 @@ namespace VeldaTor
 					foreach (string s in Mapped) {
 						// Finds the highest mapped column letter. Empty entries are skipped, and
 						// "A" is the floor when nothing is mapped.
-						if (!string.IsNullOrEmpty(s) && s.Length > 0 && IsExeclColumnGreaterThan(s, maxcolExce)){
+						if (!string.IsNullOrEmpty(s) && s.Length > 0 && IsExcelColumnGreaterThan(s, maxcolExce)){
 							maxcolExce = s;
 						}
 					}
@@ -546,7 +546,7 @@ namespace VeldaTor
 			}
 		}
 		//************************************sql preprocess
-		 #region Region1
+		 #region Script order
 
 		private void btnFirst_Click(System.Object sender, System.EventArgs e)
 		{

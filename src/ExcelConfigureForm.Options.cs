@@ -42,10 +42,10 @@ namespace VeldaTor
             }
         }
 
-        public bool ExcelBugFix { get { return _ExcelBuFix; } set { _ExcelBuFix = value; } }
+        public bool ExcelBugFix { get { return _ExcelBugFix; } set { _ExcelBugFix = value; } }
         private void chkExcelBugFix_CheckedChanged(object sender, EventArgs e)
         {
-            _ExcelBuFix = chkExcelBugFix.Checked;
+            _ExcelBugFix = chkExcelBugFix.Checked;
         }
 
         private void grdPreprocess_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)

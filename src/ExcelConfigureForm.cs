@@ -32,7 +32,7 @@ namespace VeldaTor
         string ExcelFilepath = "";
         List<string> strTextFixed = new List<string>();
         List<ExcelFields> FieldFixed = new List<ExcelFields>();
-        string[] strtTextRegFixed;
+        string[] strTextRegFixed;
         List<ExcelFields> txtFixed = new List<ExcelFields>();
         int lengthSub;
         int Sumlength;
@@ -64,7 +64,7 @@ namespace VeldaTor
         string ValidScript;
         string PreScript;
         int flag;
-        bool _ExcelBuFix = true;
+        bool _ExcelBugFix = true;
         string FilePathXml;
         string _Tablename;
         List<AddParameter> ParametersList;
@@ -193,7 +193,7 @@ namespace VeldaTor
 
 
         /// <summary>
-        /// Constructor That get file and if open exel or text
+        /// Constructor that gets the file to preview and, for a text import, the text file it came from
         /// </summary>
         /// <param name="PreviewFile"></param>
         /// <param name="TextFile"></param>
@@ -222,7 +222,7 @@ namespace VeldaTor
             // Click to open excel or text file
             if (cmbType.Text == "اکسل")
             {
-                //open exel file
+                //open excel file
                 using (OpenFileDialog theDialog = new OpenFileDialog())
                 {
                     // Opens the dialog on the last chosen Excel file.
@@ -261,7 +261,7 @@ namespace VeldaTor
                         {
                             if (!string.IsNullOrEmpty(s1) && s1.Length > 0)
                             {
-                                if (IsExeclColumnGreaterThan(s1, st))
+                                if (IsExcelColumnGreaterThan(s1, st))
                                 {
                                     st = s1;
                                 }
@@ -307,7 +307,7 @@ namespace VeldaTor
                         {
                             // The temp spreadsheet from the previous text load is deleted only
                             // when this form owns it, that is, when no preview file was supplied.
-                            if (string.IsNullOrEmpty(_PreviewFile)) // از داخل فرم کانفیگوره این کار انجام شue است
+                            if (string.IsNullOrEmpty(_PreviewFile)) // از داخل فرم کانفیگوره این کار انجام شده است
                             {
                                 if (!string.IsNullOrEmpty(ExcelPath) && File.Exists(ExcelPath))
                                 {
@@ -335,11 +335,11 @@ namespace VeldaTor
             {
                 // RemoveEmptyEntries lets a trailing comma such as "5,10," still parse as two
                 // widths.
-                strtTextRegFixed = txtSep.Text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                strTextRegFixed = txtSep.Text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-                for (int i = 0; i < strtTextRegFixed.Length; i++)
+                for (int i = 0; i < strTextRegFixed.Length; i++)
                 {
-                    strTextFixed.Add(strtTextRegFixed[i]);
+                    strTextFixed.Add(strTextRegFixed[i]);
                 }
                 // Reads from txtSampleFilePath.Text rather than the Path argument. The two match
                 // because Textimport passes that same text box value.
@@ -347,11 +347,11 @@ namespace VeldaTor
             }
             else if (regSingle.IsMatch(txtSep.Text))
             {
-                strtTextRegFixed = txtSep.Text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+                strTextRegFixed = txtSep.Text.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
 
-                for (int i = 0; i < strtTextRegFixed.Length; i++)
+                for (int i = 0; i < strTextRegFixed.Length; i++)
                 {
-                    strTextFixed.Add(strtTextRegFixed[i]);
+                    strTextFixed.Add(strTextRegFixed[i]);
 
 
                 }
@@ -563,7 +563,7 @@ namespace VeldaTor
                 // With no preview file given, the generated spreadsheet goes to a temp file with a
                 // random numeric name, retried until the name is unused. When a preview file is
                 // passed in, that path is overwritten instead.
-                if (string.IsNullOrEmpty(_PreviewFile))//از داخل فرم کانفیگوره این کار انجام شue است
+                if (string.IsNullOrEmpty(_PreviewFile))//از داخل فرم کانفیگوره این کار انجام شده است
                 {
                     // The screen's previous temp workbook goes first, so it keeps at most one.
                     if (!string.IsNullOrEmpty(ExcelPath) && File.Exists(ExcelPath))
@@ -618,7 +618,7 @@ namespace VeldaTor
                         {
                             if (!string.IsNullOrEmpty(s1) && s1.Length > 0)
                             {
-                                if (IsExeclColumnGreaterThan(s1, st))
+                                if (IsExcelColumnGreaterThan(s1, st))
                                 {
                                     st = s1;
                                 }
@@ -925,7 +925,7 @@ namespace VeldaTor
             }
             catch (FileNotFoundException ex)
             {
-                //Exception related to Microsoft OfficeInterop libraries
+                //Exception related to Microsoft Office Interop libraries
                 if (ex.FileName.IndexOf("Microsoft.Office.Interop.Excel") != -1)
                 {
                     DotNetPluginCommon.LanlafenMessageBox.Show("Please check Microsoft Office 2007 and its interop assemblies are properly installed on your system.");
@@ -1053,7 +1053,7 @@ namespace VeldaTor
         public string FilePath { get => _FilePath; set => _FilePath = value; }
         #endregion
 
-        #region utily
+        #region Utility
         static void ReadXmlFile(string path)
         {
             if (!String.IsNullOrEmpty(path) && File.Exists(path))

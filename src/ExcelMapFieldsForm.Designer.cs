@@ -28,7 +28,7 @@ namespace VeldaTor
             this.btnUnlink = new System.Windows.Forms.Button();
             this.btnLink = new System.Windows.Forms.Button();
             this.grpExcel = new System.Windows.Forms.GroupBox();
-            this.lstExeclColumns = new System.Windows.Forms.ListBox();
+            this.lstExcelColumns = new System.Windows.Forms.ListBox();
             this.pbxExcel = new System.Windows.Forms.PictureBox();
             this.grpConnected.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pbxConnected)).BeginInit();
@@ -187,7 +187,7 @@ namespace VeldaTor
             // 
             this.grpExcel.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.grpExcel.Controls.Add(this.lstExeclColumns);
+            this.grpExcel.Controls.Add(this.lstExcelColumns);
             this.grpExcel.Controls.Add(this.pbxExcel);
             this.grpExcel.Font = new System.Drawing.Font("Tahoma", 8.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
             this.grpExcel.Location = new System.Drawing.Point(3, 3);
@@ -198,17 +198,17 @@ namespace VeldaTor
             this.grpExcel.TabStop = false;
             this.grpExcel.Text = "ستونهای اکسل: ";
             // 
-            // lstExeclColumns
+            // lstExcelColumns
             // 
-            this.lstExeclColumns.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
+            this.lstExcelColumns.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
-            this.lstExeclColumns.FormattingEnabled = true;
-            this.lstExeclColumns.Location = new System.Drawing.Point(6, 20);
-            this.lstExeclColumns.Name = "lstExeclColumns";
-            this.lstExeclColumns.RightToLeft = System.Windows.Forms.RightToLeft.No;
-            this.lstExeclColumns.Size = new System.Drawing.Size(195, 251);
-            this.lstExeclColumns.TabIndex = 3;
+            this.lstExcelColumns.FormattingEnabled = true;
+            this.lstExcelColumns.Location = new System.Drawing.Point(6, 20);
+            this.lstExcelColumns.Name = "lstExcelColumns";
+            this.lstExcelColumns.RightToLeft = System.Windows.Forms.RightToLeft.No;
+            this.lstExcelColumns.Size = new System.Drawing.Size(195, 251);
+            this.lstExcelColumns.TabIndex = 3;
             // 
             // pbxExcel
             // 
@@ -268,7 +268,7 @@ namespace VeldaTor
         private System.Windows.Forms.ComboBox cmbTable;
         private System.Windows.Forms.Button btnFindTable;
         private System.Windows.Forms.GroupBox grpExcel;
-        private System.Windows.Forms.ListBox lstExeclColumns;
+        private System.Windows.Forms.ListBox lstExcelColumns;
         private System.Windows.Forms.PictureBox pbxExcel;
     }
 }

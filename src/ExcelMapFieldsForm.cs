@@ -29,10 +29,10 @@ namespace VeldaTor
 
         private void btnLink_Click(object sender, EventArgs e)
         {
-            if (lstExeclColumns.SelectedIndex != -1 &&
+            if (lstExcelColumns.SelectedIndex != -1 &&
                 lstTableFields.SelectedIndex != -1)
             {
-                (lstTableFields.SelectedItem as TableFieldInfo).ExcelColumn = lstExeclColumns.Text;
+                (lstTableFields.SelectedItem as TableFieldInfo).ExcelColumn = lstExcelColumns.Text;
                 (lstTableFields.SelectedItem as TableFieldInfo).SourceType = ColumnSourceType.Excel;
                 btnLink.Enabled = false;
                 btnUnlink.Enabled = true;
@@ -48,7 +48,7 @@ namespace VeldaTor
         {
             for (int i = 0; i < lstConnections.Items.Count; i++)
             {
-                if (lstConnections.Items[i].ToString() == lstExeclColumns.Text + " = " + lstTableFields.Text)
+                if (lstConnections.Items[i].ToString() == lstExcelColumns.Text + " = " + lstTableFields.Text)
                 {
                     lstConnections.SelectedIndex = i;
                     break;
@@ -72,7 +72,7 @@ namespace VeldaTor
                 }
             }
         }
-        private void lstExeclColumns_SelectedIndexChanged(object sender, EventArgs e)
+        private void lstExcelColumns_SelectedIndexChanged(object sender, EventArgs e)
         {
 
         }
@@ -90,7 +90,7 @@ namespace VeldaTor
                 {
                     // Setting a ListBox's Text selects the item with that text, which in turn
                     // fires that list's selection handler.
-                    lstExeclColumns.Text = items[0];
+                    lstExcelColumns.Text = items[0];
                     lstTableFields.Text = items[1];
                 }
             }
@@ -99,7 +99,7 @@ namespace VeldaTor
         /// Orders column letters as spreadsheet headers do: a longer name comes later, and names of
         /// equal length compare letter by letter. "AA" is after "Z"; equal names return false.
         /// </summary>
-        private bool IsExeclColumnGreaterThan(string strColumn1, string strColumn2)
+        private bool IsExcelColumnGreaterThan(string strColumn1, string strColumn2)
         {
             if (strColumn1.Length > strColumn2.Length)
             {
@@ -146,7 +146,7 @@ namespace VeldaTor
                     {
                         if (x.Length > 0)
                         {
-                            if (IsExeclColumnGreaterThan(x, MaxStr))
+                            if (IsExcelColumnGreaterThan(x, MaxStr))
                             {
                                 MaxStr = x;
                             }
@@ -174,7 +174,7 @@ namespace VeldaTor
             for (int i = 0; i < _ExcelColumnsCount; i++)
             {
                 string ExcelCol  = VeldaTor .ColumnIndexToColumnHeader (i);
-                lstExeclColumns.Items.Add(ExcelCol);
+                lstExcelColumns.Items.Add(ExcelCol);
             }
 
             cmbTable.Items.Clear();
@@ -251,7 +251,7 @@ namespace VeldaTor
 
         private void btnUnlink_Click(object sender, EventArgs e)
         {
-            if (lstExeclColumns.SelectedIndex != -1 &&
+            if (lstExcelColumns.SelectedIndex != -1 &&
                 lstTableFields.SelectedIndex != -1)
             {
                 TableFieldInfo info = lstTableFields.SelectedItem as TableFieldInfo;
@@ -259,7 +259,7 @@ namespace VeldaTor
                 // this.
                 info.ExcelColumn = "";
                 info.SourceType = ColumnSourceType.DefaultValue;
-                lstExeclColumns.SelectedIndex = -1;
+                lstExcelColumns.SelectedIndex = -1;
                 lstTableFields.SelectedIndex = -1;
                 btnLink.Enabled = true;
                 btnUnlink.Enabled = false;
@@ -282,16 +282,16 @@ namespace VeldaTor
 
             // A field whose column is in the list selects that column and its connection entry.
             // Otherwise the selections are cleared and only Link is offered.
-            foreach (object o in lstExeclColumns.Items)
+            foreach (object o in lstExcelColumns.Items)
                 if (o.ToString() == (lstTableFields.SelectedItem as TableFieldInfo).ExcelColumn)
                 {
-                    lstExeclColumns.SelectedItem = o;
+                    lstExcelColumns.SelectedItem = o;
                     btnUnlink.Enabled = true;
                     btnLink.Enabled = false;
                     ActivateCorrespondingConnection();
                     return; ;
                 }
-            lstExeclColumns.SelectedIndex = -1;
+            lstExcelColumns.SelectedIndex = -1;
             btnLink.Enabled = true;
             btnUnlink.Enabled = false;
             lstConnections.SelectedIndex = -1;

@@ -445,9 +445,9 @@ namespace VeldaTor.Tests
             string[] columns = null, connections = null;
             OnDialog<ExcelMapFieldsForm>(m =>
             {
-                columns = In<ListBox>(m, "lstExeclColumns").Items.Cast<string>().ToArray();
+                columns = In<ListBox>(m, "lstExcelColumns").Items.Cast<string>().ToArray();
                 In<ListBox>(m, "lstTableFields").SelectedIndex = 0;
-                In<ListBox>(m, "lstExeclColumns").SelectedItem = "B";
+                In<ListBox>(m, "lstExcelColumns").SelectedItem = "B";
                 In<Button>(m, "btnLink").PerformClick();
                 connections = In<ListBox>(m, "lstConnections").Items.Cast<string>().ToArray();
                 In<Button>(m, "btnOK").PerformClick();
@@ -468,7 +468,7 @@ namespace VeldaTor.Tests
             List<string> seen = new List<string>();
             OnDialog<ExcelMapFieldsForm>(m =>
             {
-                ListBox fields = In<ListBox>(m, "lstTableFields"), columns = In<ListBox>(m, "lstExeclColumns"), connections = In<ListBox>(m, "lstConnections");
+                ListBox fields = In<ListBox>(m, "lstTableFields"), columns = In<ListBox>(m, "lstExcelColumns"), connections = In<ListBox>(m, "lstConnections");
                 // Of two fields on one column, the selected one keeps its selection and its own connection.
                 fields.SelectedIndex = 2;
                 seen.Add(fields.Text + "/" + connections.Text);
@@ -832,7 +832,7 @@ namespace VeldaTor.Tests
             Assert.Equal(new[] { "A", "Z", "AA", "ZZ", "AAA" }, new[] { 0, 25, 26, 701, 702 }.Select(global::VeldaTor.VeldaTor.ColumnIndexToColumnHeader));
             using (ExcelConfigureForm screen = new ExcelConfigureForm())
             {
-                Func<string, string, bool> after = (a, b) => (bool)Call(screen, "IsExeclColumnGreaterThan", a, b);
+                Func<string, string, bool> after = (a, b) => (bool)Call(screen, "IsExcelColumnGreaterThan", a, b);
                 Assert.Equal(new[] { true, false, true, false, false },
                     new[] { after("AA", "Z"), after("Z", "AA"), after("AC", "AB"), after("AB", "AC"), after("AB", "AB") });
             }
