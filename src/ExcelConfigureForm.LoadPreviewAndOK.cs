@@ -29,12 +29,12 @@ namespace VeldaTor
             ReadXmlFile(txtXmlFilePath.Text);
             cmbTable.Items.Clear();
             string[] tables = TableFieldInfo.Tables;
-            List<String> MyTableFieldsList = new List<string>();
+            List<String> TableNamesList = new List<string>();
             foreach (string tab in tables)
             {
-                MyTableFieldsList.Add(tab);
+                TableNamesList.Add(tab);
             }
-            cmbTable.Items.AddRange(MyTableFieldsList.ToArray());
+            cmbTable.Items.AddRange(TableNamesList.ToArray());
             List<TableFieldInfo> FieldsFromXml = new List<TableFieldInfo>();
             if (txtXmlFilePath.Text != "")
             {
@@ -227,11 +227,11 @@ namespace VeldaTor
                             }
                         }
                     }
-                    foreach (XmlNode FileInfo in nodes.SelectNodes("Table"))
+                    foreach (XmlNode tableNode in nodes.SelectNodes("Table"))
                     {
-                        Tablename = FileInfo.Attributes["Table"].Value;
+                        Tablename = tableNode.Attributes["Table"].Value;
                         cmbTable.Text = Tablename;
-                        foreach (XmlNode node1 in FileInfo.SelectNodes("Field"))
+                        foreach (XmlNode node1 in tableNode.SelectNodes("Field"))
                         {
                             TableFieldInfo field = new TableFieldInfo();
                             field.Name = node1["Name"].InnerText;
@@ -700,8 +700,8 @@ namespace VeldaTor
             {
                 File.Delete(ExcelPath);
             }
-            NoEmpty = 0;
-            flag = 0;
+            EmptySlotFilled = 0;
+            AlreadyListed = 0;
             // The recent-file list uses value names RecentFile1 to RecentFile10. The first time,
             // all ten are created empty.
             RegistryKey regKey = Registry.CurrentUser.OpenSubKey("Software\\TELRANIX\\Lanlafen Accounting System\\Recent File List", true);
@@ -712,30 +712,30 @@ namespace VeldaTor
                     regKey.SetValue("RecentFile" + i, "");
                 }
             }
-            // First pass: if the model path is already listed, flag marks it and the list is left
+            // First pass: if the model path is already listed, AlreadyListed marks it and the list is left
             // as it is.
-            string[] MyValueName = regKey.GetValueNames(); // enumerate all value names in the key
-            foreach (string value in MyValueName)
+            string[] ValueNames = regKey.GetValueNames(); // enumerate all value names in the key
+            foreach (string value in ValueNames)
             {
                 if (regKey.GetValue(value).ToString() == txtXmlFilePath.Text)
                 {
-                    flag = 1;
+                    AlreadyListed = 1;
                 }
             }
             // Second pass: the path goes into the first empty slot, in the order the value names
             // are returned.
-            foreach (string value in MyValueName)
+            foreach (string value in ValueNames)
             {
-                if ((flag == 0) && (regKey.GetValue(value).ToString() == ""))
+                if ((AlreadyListed == 0) && (regKey.GetValue(value).ToString() == ""))
                 {
-                    NoEmpty = 1;
+                    EmptySlotFilled = 1;
                     regKey.SetValue(value, txtXmlFilePath.Text);
                     break;
                 }
             }
             // When there is no empty slot, every entry moves down one place. The entry in
             // RecentFile10 is dropped and the path becomes RecentFile1.
-            if ((NoEmpty == 0) && (MyValueName.Length != 0) && (flag == 0))
+            if ((EmptySlotFilled == 0) && (ValueNames.Length != 0) && (AlreadyListed == 0))
             {
                 try
                 {

@@ -21,7 +21,7 @@ namespace VeldaTor
 
 		private void btnLoadXml_Click(System.Object sender, System.EventArgs e)
 		{
-			List<TableFieldInfo> states = new List<TableFieldInfo>();
+			List<TableFieldInfo> loadedFields = new List<TableFieldInfo>();
 			using (OpenFileDialog openFileDialog = new OpenFileDialog()) {
 				openFileDialog.Filter = "Xml Files (*.xml)|*.xml";
 				if (openFileDialog.ShowDialog() == DialogResult.OK) {
@@ -160,7 +160,7 @@ namespace VeldaTor
 								if (nod["DateType"].InnerText != "") {
 									tf.DateType = ((EDateType)new EnumConverter(typeof(EDateType)).ConvertFromString(nod["DateType"].InnerText));
 								}
-								states.Add(tf);
+								loadedFields.Add(tf);
 							}
 						}
 					} catch {
@@ -173,7 +173,7 @@ namespace VeldaTor
 					// share a column.
 					lstTableFields.Items.Clear();
 					FieldsFromlst.Clear();
-					foreach (TableFieldInfo tf in states) {
+					foreach (TableFieldInfo tf in loadedFields) {
 						lstTableFields.Items.Add(tf);
 					}
 					Mapped.Clear();
@@ -184,13 +184,13 @@ namespace VeldaTor
 					}
 
 
-					int mxc = grdExcel.ColumnCount;
-					string maxcolExce = "A";
+					int colCounter = grdExcel.ColumnCount;
+					string strMaxCol = "A";
 					foreach (string s in Mapped) {
 						// Finds the highest mapped column letter. Empty entries are skipped, and
 						// "A" is the floor when nothing is mapped.
-						if (!string.IsNullOrEmpty(s) && s.Length > 0 && IsExcelColumnGreaterThan(s, maxcolExce)){
-							maxcolExce = s;
+						if (!string.IsNullOrEmpty(s) && s.Length > 0 && IsExcelColumnGreaterThan(s, strMaxCol)){
+							strMaxCol = s;
 						}
 					}
 					// Derives how many column letters cmbExcel must offer, so that every column
@@ -198,9 +198,9 @@ namespace VeldaTor
 					// its position: "C" gives 3. Two letters give a bound that covers every second
 					// letter: "AB" gives (1)*26+26 = 52, which reaches column AZ. The grid's own
 					// column count is kept when it is larger.
-					mxc = Math.Max(maxcolExce.Length == 1 ? (maxcolExce[0] - 65 + 1) : (maxcolExce[0] - 65 + 1) * 26 + 26, mxc);
+					colCounter = Math.Max(strMaxCol.Length == 1 ? (strMaxCol[0] - 65 + 1) : (strMaxCol[0] - 65 + 1) * 26 + 26, colCounter);
 					cmbExcel.Items.Clear();
-					for (int i = 0; i < mxc; i++) {
+					for (int i = 0; i < colCounter; i++) {
 
 						string val = VeldaTor.ColumnIndexToColumnHeader(i);
 						cmbExcel.Items.Add(val);
@@ -213,14 +213,14 @@ namespace VeldaTor
 		private void IncValExist_CheckedChanged(System.Object sender, System.EventArgs e)
 		{
 
-			TableFieldInfo sTable = lstTableFields.SelectedItem as TableFieldInfo;
+			TableFieldInfo field = lstTableFields.SelectedItem as TableFieldInfo;
 			// This writes SourceType only when rdNextValue is checked and editing is enabled.
 			// Otherwise it only locks the text box.
 			if (rdNextValue.Checked) {
 				if (EnableEdit == true) {
 					txtIncDefaultVal.Enabled = false;
-					if (sTable != null) {
-						sTable.SourceType = ColumnSourceType.Incremental;
+					if (field != null) {
+						field.SourceType = ColumnSourceType.Incremental;
 					}
 				} else {
 					txtIncDefaultVal.Enabled = false;
@@ -247,12 +247,12 @@ namespace VeldaTor
 
 		private void rdValAfterEnterVal_CheckedChanged(System.Object sender, System.EventArgs e)
 		{
-			TableFieldInfo sTable = lstTableFields.SelectedItem as TableFieldInfo;
+			TableFieldInfo field = lstTableFields.SelectedItem as TableFieldInfo;
 			if (rdNextValue.Checked) {
 				if (EnableEdit == true) {
-					if (sTable != null) {
+					if (field != null) {
 						txtIncDefaultVal.Enabled = true;
-						sTable.SourceType = ColumnSourceType.IncDefaultValue;
+						field.SourceType = ColumnSourceType.IncDefaultValue;
 					}
 				} else {
 					txtIncDefaultVal.Enabled = false;
@@ -273,24 +273,24 @@ namespace VeldaTor
 
 		private void cmbDateTime_SelectedIndexChanged(System.Object sender, System.EventArgs e)
 		{
-			TableFieldInfo ta = lstTableFields.SelectedItem as TableFieldInfo;
-			if (ta != null) {
+			TableFieldInfo field = lstTableFields.SelectedItem as TableFieldInfo;
+			if (field != null) {
 				if (EnableEdit == true) {
-					if (ta.DataType == "datetime") {
+					if (field.DataType == "datetime") {
 						if (cmbDateTime.Text == "میلادی") {
-							ta.DateType = EDateType.Miladi;
+							field.DateType = EDateType.Miladi;
 							// Each calendar type has its own mask order, day/month/year for one
 							// and year/month/day for the other. DateType is written only while
 							// editing is enabled.
 							maskDefaultValue.Mask = "00/00/0000";
 						}
 						if (cmbDateTime.Text == "شمسی") {
-							ta.DateType = EDateType.Shamsi;
+							field.DateType = EDateType.Shamsi;
 							maskDefaultValue.Mask = "0000/00/00";
 						}
 					}
 				} else {
-					if (ta.DataType == "datetime") {
+					if (field.DataType == "datetime") {
 						if (cmbDateTime.Text == "میلادی") {
 							maskDefaultValue.Mask = "00/00/0000";
 						}
@@ -336,18 +336,18 @@ namespace VeldaTor
 		private void btnLoadSqlPreprocess_Click(System.Object sender, System.EventArgs e)
 		{
 			if (EnableEdit == true) {
-				ScriptInfo files = new ScriptInfo();
+				ScriptInfo script = new ScriptInfo();
 				// The phase tag passed to LoadSqlFile ("Pre", "Val" or "post") selects its mode,
 				// and the casing is passed exactly as written.
-				using (LoadSqlFile loadForm = new LoadSqlFile(files, "Pre")) {
+				using (LoadSqlFile loadForm = new LoadSqlFile(script, "Pre")) {
 					if (loadForm.ShowDialog(this) == DialogResult.OK) {
-						if ((files.Description != null)) {
-							strDescription = files.Description;
+						if (script.Description != null) {
+							strDescription = script.Description;
 						} else {
 							strDescription = "";
 						}
-						if ((files.FilePath != null)) {
-							strFilePath = files.FilePath;
+						if (script.FilePath != null) {
+							strFilePath = script.FilePath;
 						} else {
 							strFilePath = "";
 						}
@@ -409,19 +409,19 @@ namespace VeldaTor
 		private void btnLoadSqlvalidity_Click(System.Object sender, System.EventArgs e)
 		{
 			if (EnableEdit == true) {
-				ScriptInfo files = new ScriptInfo();
-				using (LoadSqlFile loadForm = new LoadSqlFile(files, "Val")) {
+				ScriptInfo script = new ScriptInfo();
+				using (LoadSqlFile loadForm = new LoadSqlFile(script, "Val")) {
 					if (loadForm.ShowDialog(this) == DialogResult.OK) {
 						// Only the validity dialog reports Ignoreable. The pre- and post-import
 						// lists carry no such flag.
 						bool ignoreable = loadForm.Ignoreable;
-						if ((files.Description != null)) {
-							strDescription = files.Description;
+						if (script.Description != null) {
+							strDescription = script.Description;
 						} else {
 							strDescription = "";
 						}
-						if ((files.FilePath != null)) {
-							strFilePath = files.FilePath;
+						if (script.FilePath != null) {
+							strFilePath = script.FilePath;
 						} else {
 							strFilePath = "";
 						}
@@ -493,16 +493,16 @@ namespace VeldaTor
 		private void btnLoadSqlPost_Click(System.Object sender, System.EventArgs e)
 		{
 			if (EnableEdit == true) {
-				ScriptInfo files = new ScriptInfo();
-				using (LoadSqlFile loadForm = new LoadSqlFile(files, "post")) {
+				ScriptInfo script = new ScriptInfo();
+				using (LoadSqlFile loadForm = new LoadSqlFile(script, "post")) {
 					if (loadForm.ShowDialog(this) == DialogResult.OK) {
-						if ((files.Description != null)) {
-							strDescription = files.Description;
+						if (script.Description != null) {
+							strDescription = script.Description;
 						} else {
 							strDescription = "";
 						}
-						if ((files.FilePath != null)) {
-							strFilePath = files.FilePath;
+						if (script.FilePath != null) {
+							strFilePath = script.FilePath;
 						} else {
 							strFilePath = "";
 						}
@@ -561,12 +561,12 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with1 = dataG.Rows;
-					DataGridViewRow dr = _with1[rowNumber];
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
 					// The row is removed before it is reinserted. After removal, index 0 is the
 					// front and the old neighbour positions shift by one.
-					_with1.Remove(dr);
-					_with1.Insert(0, dr);
+					rows.Remove(dr);
+					rows.Insert(0, dr);
 					// Selection is moved to the same column on the moved row, so repeated clicks
 					// keep moving the same script.
 					dataG.ClearSelection();
@@ -587,12 +587,12 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with2 = dataG.Rows;
-					DataGridViewRow dr = _with2[rowNumber];
-					_with2.Remove(dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
 					// After removal, inserting at rowNumber + 1 places the row one below its old
 					// position.
-					_with2.Insert(rowNumber + 1, dr);
+					rows.Insert(rowNumber + 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[rowNumber + 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -611,12 +611,12 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with3 = dataG.Rows;
-					DataGridViewRow dr = _with3[rowNumber];
-					_with3.Remove(dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
 					// After removal, inserting at rowNumber - 1 places the row one above its old
 					// position.
-					_with3.Insert(rowNumber - 1, dr);
+					rows.Insert(rowNumber - 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[rowNumber - 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -635,12 +635,12 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with4 = dataG.Rows;
-					DataGridViewRow dr = _with4[rowNumber];
-					_with4.Remove(dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
 					// After removal the collection has i - 1 rows, so index i - 1 appends the row
 					// at the end.
-					_with4.Insert(i - 1, dr);
+					rows.Insert(i - 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[i - 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -662,10 +662,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with5 = dataG.Rows;
-					DataGridViewRow dr = _with5[rowNumber];
-					_with5.Remove(dr);
-					_with5.Insert(0, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(0, dr);
 					dataG.ClearSelection();
 					dataG.Rows[0].Cells[colNumber].Selected = true;
 				} catch {
@@ -684,10 +684,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with6 = dataG.Rows;
-					DataGridViewRow dr = _with6[rowNumber];
-					_with6.Remove(dr);
-					_with6.Insert(rowNumber + 1, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(rowNumber + 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[rowNumber + 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -706,10 +706,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with7 = dataG.Rows;
-					DataGridViewRow dr = _with7[rowNumber];
-					_with7.Remove(dr);
-					_with7.Insert(rowNumber - 1, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(rowNumber - 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[rowNumber - 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -727,10 +727,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with8 = dataG.Rows;
-					DataGridViewRow dr = _with8[rowNumber];
-					_with8.Remove(dr);
-					_with8.Insert(i - 1, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(i - 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[i - 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -749,10 +749,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with9 = dataG.Rows;
-					DataGridViewRow dr = _with9[rowNumber];
-					_with9.Remove(dr);
-					_with9.Insert(0, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(0, dr);
 					dataG.ClearSelection();
 					dataG.Rows[0].Cells[colNumber].Selected = true;
 				} catch {
@@ -771,10 +771,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with10 = dataG.Rows;
-					DataGridViewRow dr = _with10[rowNumber];
-					_with10.Remove(dr);
-					_with10.Insert(rowNumber + 1, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(rowNumber + 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[rowNumber + 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -792,10 +792,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with11 = dataG.Rows;
-					DataGridViewRow dr = _with11[rowNumber];
-					_with11.Remove(dr);
-					_with11.Insert(rowNumber - 1, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(rowNumber - 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[rowNumber - 1].Cells[colNumber].Selected = true;
 				} catch {
@@ -814,10 +814,10 @@ namespace VeldaTor
 						return;
 					}
 					int colNumber = dataG.SelectedCells[0].OwningColumn.Index;
-					var _with12 = dataG.Rows;
-					DataGridViewRow dr = _with12[rowNumber];
-					_with12.Remove(dr);
-					_with12.Insert(i - 1, dr);
+					var rows = dataG.Rows;
+					DataGridViewRow dr = rows[rowNumber];
+					rows.Remove(dr);
+					rows.Insert(i - 1, dr);
 					dataG.ClearSelection();
 					dataG.Rows[i - 1].Cells[colNumber].Selected = true;
 				} catch {

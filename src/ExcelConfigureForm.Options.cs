@@ -15,10 +15,9 @@ namespace VeldaTor
                 SalaryDataBase = 1;
             else
                 SalaryDataBase = 0;
-            // Reloads the table definitions from the XML file for the selected database kind, so
-            // the table list below is rebuilt from the newly read TableFieldInfo.Tables rather
-            // than the previous set.
-            ReadXmlFile(txtXmlFilePath.Text, SalaryDataBase);
+            // Switches the connection to the selected database kind, so the table list below is
+            // rebuilt from that database's TableFieldInfo.Tables rather than the previous set.
+            PrepareConnection(txtXmlFilePath.Text, SalaryDataBase);
             cmbTable.Items.Clear();
 
             cmbTable.Items.AddRange(new List<string>(TableFieldInfo.Tables).ToArray());

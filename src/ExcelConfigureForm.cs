@@ -33,16 +33,16 @@ namespace VeldaTor
         List<string> strTextFixed = new List<string>();
         List<ExcelFields> FieldFixed = new List<ExcelFields>();
         string[] strTextRegFixed;
-        List<ExcelFields> txtFixed = new List<ExcelFields>();
+        List<ExcelFields> TextFixedFields = new List<ExcelFields>();
         int lengthSub;
         int Sumlength;
         int countstr;
-        bool BAuto = true;
+        bool UseChosenEncoding = true;
         Encoding Enc ;
         public string ExcelPath;
-        List<ExcelFields> txtTextimport = new List<ExcelFields>();
+        List<ExcelFields> TextImportFields = new List<ExcelFields>();
         string[] strSplit;
-        int j;
+        int TextRow;
         Microsoft.Office.Interop.Excel.Application excel;
         string _FilePath;
         List<string> _TableFields;
@@ -53,7 +53,7 @@ namespace VeldaTor
         string strTextType;
         string strTextSep;
         public List<TableFieldInfo> FieldsFromlst = new List<TableFieldInfo>();
-        int NoEmpty;
+        int EmptySlotFilled;
         TableFieldInfo[] fields;
         string strFilePath = "";
         string strDescription = "";
@@ -63,7 +63,7 @@ namespace VeldaTor
         string PostScript;
         string ValidScript;
         string PreScript;
-        int flag;
+        int AlreadyListed;
         bool _ExcelBugFix = true;
         string FilePathXml;
         string _Tablename;
@@ -328,7 +328,7 @@ namespace VeldaTor
             strTextFixed.Clear();
             // Accepts comma-separated width lists such as "5,10,3". The next regex accepts a
             // single width such as "8". Anything else shows a format error and returns the
-            // previous txtFixed contents.
+            // previous TextFixedFields contents.
             Regex regList = new Regex(@"^\d+?[\,\d]+$");
             Regex regSingle = new Regex(@"^[\d]+$");
             if (regList.IsMatch(txtSep.Text))
@@ -343,7 +343,7 @@ namespace VeldaTor
                 }
                 // Reads from txtSampleFilePath.Text rather than the Path argument. The two match
                 // because Textimport passes that same text box value.
-                txtFixed = GetFileTextFixed(txtSampleFilePath.Text, strTextFixed, EncFixed);
+                TextFixedFields = GetFileTextFixed(txtSampleFilePath.Text, strTextFixed, EncFixed);
             }
             else if (regSingle.IsMatch(txtSep.Text))
             {
@@ -355,14 +355,14 @@ namespace VeldaTor
 
 
                 }
-                txtFixed = GetFileTextFixed(txtSampleFilePath.Text, strTextFixed, EncFixed);
+                TextFixedFields = GetFileTextFixed(txtSampleFilePath.Text, strTextFixed, EncFixed);
 
             }
             else
             {
                 DotNetPluginCommon.LanlafenMessageBox.Show("فرمت وارد شده اشتباه است");
             }
-            return txtFixed;
+            return TextFixedFields;
 
         }
 
@@ -385,10 +385,10 @@ namespace VeldaTor
                     return FieldFixed;
                 }
 
-                // BAuto is true unless the encoding combo selects automatic detection. In that
+                // UseChosenEncoding is true unless the encoding combo selects automatic detection. In that
                 // case the reader detects the encoding from the byte order mark and EncFixed is
                 // ignored.
-                using (StreamReader stream = BAuto ? new StreamReader(filename, EncFixed) : new StreamReader(filename, true))
+                using (StreamReader stream = UseChosenEncoding ? new StreamReader(filename, EncFixed) : new StreamReader(filename, true))
                 {
                     while (!stream.EndOfStream)
                     {
@@ -520,7 +520,7 @@ namespace VeldaTor
                     TextImportProgressForm.HideWaitMessage();
                     return;
                 }
-                BAuto = true;
+                UseChosenEncoding = true;
                 switch (cmbEncoding.Text)
                 {
                     case "ANSI":
@@ -536,9 +536,9 @@ namespace VeldaTor
                         break;
                     case "تشخیص اتوماتیک":
                         // Makes the readers detect the encoding from the byte order mark. Each
-                        // read sets BAuto back to true above, so detection holds for this read
+                        // read sets UseChosenEncoding back to true above, so detection holds for this read
                         // only.
-                        BAuto = false;
+                        UseChosenEncoding = false;
                         break;
 
                 }
@@ -548,12 +548,12 @@ namespace VeldaTor
                 if (cmbTextType.Text == "با جدا کننده")
                 {
                     TextImportProgressForm.ShowWaitMessage();
-                    txtTextimport = GetFileTextList(FilePath);
+                    TextImportFields = GetFileTextList(FilePath);
                 }
                 if (cmbTextType.Text == "اندازه ثابت")
                 {
                     TextImportProgressForm.ShowWaitMessage();
-                    txtTextimport = TextRegImport(FilePath, Enc);
+                    TextImportFields = TextRegImport(FilePath, Enc);
                 }
 
                 // The extension follows the Excel library setting: ClosedXML writes .xlsx, and the
@@ -589,9 +589,9 @@ namespace VeldaTor
                     ExcelPath = _PreviewFile;
                 }
 
-                if (txtTextimport != null)
+                if (TextImportFields != null)
                 {
-                    if (TableFieldInfo.SaveTextToExcel(ExcelPath, txtTextimport))
+                    if (TableFieldInfo.SaveTextToExcel(ExcelPath, TextImportFields))
                     {
                         TextImportProgressForm.HideWaitMessage();
 
@@ -640,7 +640,7 @@ namespace VeldaTor
 
                     }
 
-                    txtTextimport.Clear();
+                    TextImportFields.Clear();
                 }
 
                 if (FieldFixed != null)
@@ -672,9 +672,9 @@ namespace VeldaTor
 
 
 
-                // Same encoding rule as the fixed-width reader. BAuto is set back to true after
+                // Same encoding rule as the fixed-width reader. UseChosenEncoding is set back to true after
                 // parsing, so automatic detection lasts for one read only.
-                using (StreamReader stream = BAuto ? new StreamReader(filename, Enc) : new StreamReader(filename, true))
+                using (StreamReader stream = UseChosenEncoding ? new StreamReader(filename, Enc) : new StreamReader(filename, true))
                 {
 
                     while (!stream.EndOfStream)
@@ -698,7 +698,7 @@ namespace VeldaTor
 
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = i,
                                         strText = strSplit[i]
                                     });
@@ -711,7 +711,7 @@ namespace VeldaTor
                                 {
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = 0,
                                         strText = strSplit[i]
                                     });
@@ -720,11 +720,11 @@ namespace VeldaTor
 
 
 
-                            // j is a form field used as the row counter. It is reset after each
+                            // TextRow is a form field used as the row counter. It is reset after each
                             // delimiter branch so the next file starts at row 0.
-                            j = j + 1;
+                            TextRow = TextRow + 1;
                         }
-                        j = 0;
+                        TextRow = 0;
                     }
                     else if (cmbDelimiter.Text == "Tab")
                     {
@@ -739,7 +739,7 @@ namespace VeldaTor
 
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = i,
                                         strText = strSplit[i]
                                     });
@@ -752,7 +752,7 @@ namespace VeldaTor
                                 {
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = 0,
                                         strText = strSplit[i]
                                     });
@@ -761,9 +761,9 @@ namespace VeldaTor
 
 
 
-                            j = j + 1;
+                            TextRow = TextRow + 1;
                         }
-                        j = 0;
+                        TextRow = 0;
                     }
                     else if (cmbDelimiter.Text == "Comma")
                     {
@@ -778,7 +778,7 @@ namespace VeldaTor
 
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = i,
                                         strText = strSplit[i]
                                     });
@@ -791,7 +791,7 @@ namespace VeldaTor
                                 {
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = 0,
                                         strText = strSplit[i]
                                     });
@@ -800,9 +800,9 @@ namespace VeldaTor
 
 
 
-                            j = j + 1;
+                            TextRow = TextRow + 1;
                         }
-                        j = 0;
+                        TextRow = 0;
                     }
 
 
@@ -820,7 +820,7 @@ namespace VeldaTor
 
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = i,
                                         strText = strSplit[i]
                                     });
@@ -833,7 +833,7 @@ namespace VeldaTor
                                 {
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = 0,
                                         strText = strSplit[i]
                                     });
@@ -842,9 +842,9 @@ namespace VeldaTor
 
 
 
-                            j = j + 1;
+                            TextRow = TextRow + 1;
                         }
-                        j = 0;
+                        TextRow = 0;
                     }
                     else
                     {
@@ -863,7 +863,7 @@ namespace VeldaTor
 
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = i,
                                         strText = strSplit[i]
                                     });
@@ -876,7 +876,7 @@ namespace VeldaTor
                                 {
                                     Fields.Add(new ExcelFields()
                                     {
-                                        Row = j,
+                                        Row = TextRow,
                                         Column = 0,
                                         strText = strSplit[i]
                                     });
@@ -885,14 +885,14 @@ namespace VeldaTor
 
 
 
-                            j = j + 1;
+                            TextRow = TextRow + 1;
                         }
-                        j = 0;
+                        TextRow = 0;
                     }
 
                     stream.Close();
-                    j = 0;
-                    BAuto = true;
+                    TextRow = 0;
+                    UseChosenEncoding = true;
                 }
 
                 return Fields;
@@ -1083,7 +1083,7 @@ namespace VeldaTor
         /// <summary>
         /// path is not used. Only SalaryDataBase chooses the connection, with 0 meaning non-salary.
         /// </summary>
-        static void ReadXmlFile(string path, int SalaryDataBase)
+        static void PrepareConnection(string path, int SalaryDataBase)
         {
 
             if (SalaryDataBase == 0)
