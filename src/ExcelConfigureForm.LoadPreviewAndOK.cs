@@ -28,13 +28,7 @@ namespace VeldaTor
             txtXmlFilePath.Text = VeldaTorSettings.FilePath;
             ReadXmlFile(txtXmlFilePath.Text);
             cmbTable.Items.Clear();
-            string[] tables = TableFieldInfo.Tables;
-            List<String> TableNamesList = new List<string>();
-            foreach (string tab in tables)
-            {
-                TableNamesList.Add(tab);
-            }
-            cmbTable.Items.AddRange(TableNamesList.ToArray());
+            cmbTable.Items.AddRange(TableFieldInfo.Tables);
             List<TableFieldInfo> FieldsFromXml = new List<TableFieldInfo>();
             if (txtXmlFilePath.Text != "")
             {
@@ -45,8 +39,7 @@ namespace VeldaTor
                     XmlNode nodes = doc.DocumentElement;
                     foreach (XmlNode node in nodes.SelectNodes("ImportProperties"))
                     {
-                        string modelname = node["ModelName"].InnerText;
-                        txtModelName.Text = modelname;
+                        txtModelName.Text = node["ModelName"].InnerText;
                         if (node.SelectNodes("SalaryDataBase").Count != 0)
                         {
                             SalaryDataBase = Int32.Parse(node["SalaryDataBase"].InnerText);
@@ -309,8 +302,7 @@ namespace VeldaTor
             colCounter = Math.Max(strMaxCol.Length == 1 ? strMaxCol[0] - 65 + 1 : (strMaxCol[0] - 65 + 1) * 26 + 26, colCounter);
             for (int i = 0; i < colCounter; i++)
             {
-                string name = VeldaTor.ColumnIndexToColumnHeader(i);
-                cmbExcel.Items.Add(name);
+                cmbExcel.Items.Add(VeldaTor.ColumnIndexToColumnHeader(i));
             }
         }
         #endregion
@@ -407,8 +399,7 @@ namespace VeldaTor
                                 // The per-column line is read only to move past it. Every grid
                                 // column is typed as string.
                                 str = r.ReadLine(); // type
-                                string name = VeldaTor.ColumnIndexToColumnHeader(i);
-                                dt.Columns.Add(name, typeof(string));
+                                dt.Columns.Add(VeldaTor.ColumnIndexToColumnHeader(i), typeof(string));
                             }
                             str = r.ReadLine();
                             int j = 0;
@@ -489,8 +480,7 @@ namespace VeldaTor
                             // mappings.
                             for (int i = 0; i < nColumns; i++)
                             {
-                                string name = VeldaTor.ColumnIndexToColumnHeader(i);
-                                dt.Columns.Add(name, typeof(string));
+                                dt.Columns.Add(VeldaTor.ColumnIndexToColumnHeader(i), typeof(string));
                             }
                             for (int i = 0; i < nRows; i++)
                             {
@@ -740,32 +730,23 @@ namespace VeldaTor
                 try
                 {
                     //Recent File Of  1
-                    Object firstObject = regKey.GetValue("RecentFile1");
-                    String OneString = firstObject.ToString();
+                    String OneString = regKey.GetValue("RecentFile1").ToString();
                     //Recent File Of  2
-                    Object firstObj = regKey.GetValue("RecentFile2");
-                    String TwoString = firstObj.ToString();
+                    String TwoString = regKey.GetValue("RecentFile2").ToString();
                     //Recent File Of  3
-                    Object firstObj1 = regKey.GetValue("RecentFile3");
-                    String ThreeString = firstObj1.ToString();
+                    String ThreeString = regKey.GetValue("RecentFile3").ToString();
                     //Recent File Of  4
-                    Object firstObj2 = regKey.GetValue("RecentFile4");
-                    String FourString = firstObj2.ToString();
+                    String FourString = regKey.GetValue("RecentFile4").ToString();
                     //Recent File Of  5
-                    Object firstObj3 = regKey.GetValue("RecentFile5");
-                    String FiveString = firstObj3.ToString();
+                    String FiveString = regKey.GetValue("RecentFile5").ToString();
                     //Recent File Of  6
-                    Object firstObj4 = regKey.GetValue("RecentFile6");
-                    String SixString = firstObj4.ToString();
+                    String SixString = regKey.GetValue("RecentFile6").ToString();
                     //Recent File Of  7
-                    Object firstObj5 = regKey.GetValue("RecentFile7");
-                    String SevenString = firstObj5.ToString();
+                    String SevenString = regKey.GetValue("RecentFile7").ToString();
                     //Recent File Of  8
-                    Object firstObj6 = regKey.GetValue("RecentFile8");
-                    String EightString = firstObj6.ToString();
+                    String EightString = regKey.GetValue("RecentFile8").ToString();
                     //Recent File Of  9
-                    Object firstObj7 = regKey.GetValue("RecentFile9");
-                    String NineString = firstObj7.ToString();
+                    String NineString = regKey.GetValue("RecentFile9").ToString();
 
                     regKey.SetValue("RecentFile2", OneString);
                     regKey.SetValue("RecentFile3", TwoString);

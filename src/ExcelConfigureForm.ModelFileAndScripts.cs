@@ -49,8 +49,7 @@ namespace VeldaTor
 						grdPost.Rows.Clear();
 
 						foreach (XmlNode node in root.SelectNodes("ImportProperties")) {
-							string model = node["ModelName"].InnerText;
-							txtModelName.Text = model;
+							txtModelName.Text = node["ModelName"].InnerText;
 							// SalaryDataBase is optional. When it is absent, the property and
 							// chkSalary keep whatever the previous model left.
 							if (node.SelectNodes("SalaryDataBase").Count != 0) {
@@ -164,8 +163,7 @@ namespace VeldaTor
 							}
 						}
 					} catch {
-						string fname = Path.GetFileName(openFileDialog.FileName);
-						LanlafenMessageBox.Show(" فایل " + fname + " نامعتبر است ");
+						LanlafenMessageBox.Show(" فایل " + Path.GetFileName(openFileDialog.FileName) + " نامعتبر است ");
 					}
 
 					// The field list and Mapped are rebuilt from whatever was parsed. Mapped holds
@@ -202,8 +200,7 @@ namespace VeldaTor
 					cmbExcel.Items.Clear();
 					for (int i = 0; i < colCounter; i++) {
 
-						string val = VeldaTor.ColumnIndexToColumnHeader(i);
-						cmbExcel.Items.Add(val);
+						cmbExcel.Items.Add(VeldaTor.ColumnIndexToColumnHeader(i));
 					}
 				}
 			}
@@ -452,12 +449,10 @@ namespace VeldaTor
 							// ignoreable flag, so code reading the grid must use Tag, not the
 							// image.
 							if (ignoreable) {
-								Icon useSql = new Icon(Resources.Ignoreable2, 16, 16);
-								int n = grdValidity.Rows.Add(strDescription, strFilePath, useSql);
+								int n = grdValidity.Rows.Add(strDescription, strFilePath, new Icon(Resources.Ignoreable2, 16, 16));
 								grdValidity.Rows[n].Tag = ignoreable;
 							} else {
-								Icon notUseSql = new Icon(Resources.NoIgnorable, 16, 16);
-								int n = grdValidity.Rows.Add(strDescription, strFilePath, notUseSql);
+								int n = grdValidity.Rows.Add(strDescription, strFilePath, new Icon(Resources.NoIgnorable, 16, 16));
 								grdValidity.Rows[n].Tag = ignoreable;
 							}
 
@@ -906,23 +901,20 @@ namespace VeldaTor
 			// The sample is re-read whenever the parsing options change, so the preview matches
 			// the current settings.
 			if (!string.IsNullOrEmpty(txtSampleFilePath.Text)) {
-				string p = txtSampleFilePath.Text;
-				Textimport(p);
+				Textimport(txtSampleFilePath.Text);
 			}
 		}
 
 		private void cmbEncoding_SelectedIndexChanged(System.Object sender, System.EventArgs e)
 		{
 			if (!string.IsNullOrEmpty(txtSampleFilePath.Text) && cmbTextType.Text == "با جدا کننده") {
-				string p = txtSampleFilePath.Text;
-				Textimport(p);
+				Textimport(txtSampleFilePath.Text);
 			}
 		}
 		private void cmbDelimiter_TextChanged(System.Object sender, System.EventArgs e)
 		{
 			if (!string.IsNullOrEmpty(txtSampleFilePath.Text) && cmbTextType.Text == "با جدا کننده") {
-				string p = txtSampleFilePath.Text;
-				Textimport(p);
+				Textimport(txtSampleFilePath.Text);
 			}
 		}
 
@@ -955,8 +947,7 @@ namespace VeldaTor
 							}
 						}
 					}
-					string p = txtSampleFilePath.Text;
-					Textimport(p);
+					Textimport(txtSampleFilePath.Text);
 				}
 			} else {
 				LanlafenMessageBox.Show("لطفا مسیر فایل را مشخص کنید");

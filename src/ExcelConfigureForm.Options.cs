@@ -20,7 +20,7 @@ namespace VeldaTor
             PrepareConnection(txtXmlFilePath.Text, SalaryDataBase);
             cmbTable.Items.Clear();
 
-            cmbTable.Items.AddRange(new List<string>(TableFieldInfo.Tables).ToArray());
+            cmbTable.Items.AddRange(TableFieldInfo.Tables);
         }
 
 

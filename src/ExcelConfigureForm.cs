@@ -277,8 +277,7 @@ namespace VeldaTor
                         cmbExcel.Items.Clear();
                         for (int i = 0; i < c; i++)
                         {
-                            string col = VeldaTor.ColumnIndexToColumnHeader(i);
-                            cmbExcel.Items.Add(col);
+                            cmbExcel.Items.Add(VeldaTor.ColumnIndexToColumnHeader(i));
                         }
                     }
                 }
@@ -631,8 +630,7 @@ namespace VeldaTor
                         cmbExcel.Items.Clear();
                         for (int i = 0; i < c; i++)
                         {
-                            string col = VeldaTor.ColumnIndexToColumnHeader(i);
-                            cmbExcel.Items.Add(col);
+                            cmbExcel.Items.Add(VeldaTor.ColumnIndexToColumnHeader(i));
                         }
 
 
@@ -977,7 +975,7 @@ namespace VeldaTor
                             cmbSampleSheet.Items.Add(item);
                             item = tr.ReadLine();
                         }
-                        numSampleSheet.Maximum = (decimal)cmbSampleSheet.Items.Count;
+                        numSampleSheet.Maximum = cmbSampleSheet.Items.Count;
                     }
                     File.Delete(Result);
                 }
