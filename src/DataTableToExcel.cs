@@ -29,18 +29,18 @@ namespace VeldaTor
             // Any other setting value uses Excel automation.
             if (Settings.Default.ExcelLibrary == "ClosedXML")
             {
-                string txtTemp = null;
+                string tempFile = null;
                 try
                 {
                     // The helper must sit in the same folder as this assembly.
-                    string txtDriverLocation = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LanlafenClosedXMLDriver.exe");
-                    if (!File.Exists(txtDriverLocation))
+                    string driverPath = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "LanlafenClosedXMLDriver.exe");
+                    if (!File.Exists(driverPath))
                     {
                         LanlafenMessageBox.Show("فایل LanlafenClosedXMLDriver.exe در مسیر تدبیر قرار ندارد.");
                         return false;
                     }
-                    txtTemp = Path.GetTempFileName();
-                    using (TextWriter writer = new StreamWriter(txtTemp))
+                    tempFile = Path.GetTempFileName();
+                    using (TextWriter writer = new StreamWriter(tempFile))
                     {
                         // Temp file layout: a column-count line, then one name per line. Each row
                         // then gets the count again, followed by one value per line. Names and
@@ -91,13 +91,13 @@ namespace VeldaTor
 
                     using (Process closedXmlDriver = new Process())
                     {
-                        closedXmlDriver.StartInfo = new ProcessStartInfo(txtDriverLocation, "export \"" + FileName + "\" \"" + txtTemp + "\"");
+                        closedXmlDriver.StartInfo = new ProcessStartInfo(driverPath, "export \"" + FileName + "\" \"" + tempFile + "\"");
                         closedXmlDriver.Start();
                         // Blocks until the helper exits, so the temp file is deleted only after the
                         // helper has read it.
                         closedXmlDriver.WaitForExit();
 
-                        File.Delete(txtTemp);
+                        File.Delete(tempFile);
                         // The helper exits with 1 when it could not write the workbook.
                         if (closedXmlDriver.ExitCode != 0)
                             throw new Exception("فایل اکسل " + FileName + " ساخته نشد.");
@@ -115,15 +115,15 @@ namespace VeldaTor
                     {
                         if (prgrsDelegate != null)
                             prgrsDelegate(100, true, bIsAborted, false);
-                        if (txtTemp != null)
-                            File.Delete(txtTemp);
+                        if (tempFile != null)
+                            File.Delete(tempFile);
                     }
                     catch (Exception subEx)
                     {
                         LanlafenMessageBox.Show(subEx.ToString());
                     }
                     return false;
-                };
+                }
             }
             else
             {
@@ -134,8 +134,7 @@ namespace VeldaTor
                 Microsoft.Office.Interop.Excel.Workbook currentWorkbook = null;
                 try
                 {
-                    CultureInfo cultureToBeSet = new CultureInfo("en-US");
-                    Thread.CurrentThread.CurrentCulture = cultureToBeSet;
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
                     excelapp = new Excel.ApplicationClass();
 
 
@@ -149,7 +148,7 @@ namespace VeldaTor
                         // Mirrored output reverses column order: with 3 columns, column 0 goes to
                         // Excel column 3. Row 1 holds headers, and data starts at row 2.
                         if (mirrored)
-                            excelapp.Cells[1, numberOfColumns - 1 - col + 1] = tbl.Columns[col].ColumnName;
+                            excelapp.Cells[1, numberOfColumns - col] = tbl.Columns[col].ColumnName;
                         else
                             excelapp.Cells[1, col + 1] = tbl.Columns[col].ColumnName;
                     }
@@ -182,7 +181,7 @@ namespace VeldaTor
                         for (int j = 0; j < row.ItemArray.Length; j++)
                         {
                             if (mirrored)
-                                excelapp.Cells[i + 2, numberOfColumns - 1 - j + 1] = row.ItemArray[j] == null ? "" : row.ItemArray[j].ToString();
+                                excelapp.Cells[i + 2, numberOfColumns - j] = row.ItemArray[j] == null ? "" : row.ItemArray[j].ToString();
                             else
                                 excelapp.Cells[i + 2, j + 1] = row.ItemArray[j] == null ? "" : row.ItemArray[j].ToString();
                         }
@@ -229,7 +228,7 @@ namespace VeldaTor
                         LanlafenMessageBox.Show(subEx.ToString());
                     }
                     return false;
-                };
+                }
             }
         }
 

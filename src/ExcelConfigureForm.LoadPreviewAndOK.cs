@@ -832,10 +832,10 @@ namespace VeldaTor
             // Selecting a table replaces the field list with the table's current fields and drops
             // any mapping shown.
             lstTableFields.Items.Clear();
-            FillFieldsGrid(cmbTable.Text);
+            FillFieldsList(cmbTable.Text);
         }
 
-        private void FillFieldsGrid(string TableName)
+        private void FillFieldsList(string TableName)
         {
             fields = TableFieldInfo.GetFieldsNameType(TableName);
             foreach (TableFieldInfo field in fields)

@@ -212,10 +212,10 @@ namespace VeldaTor
         private void cmbTable_SelectedIndexChanged(object sender, EventArgs e)
         {
             lstTableFields.Items.Clear();
-            FillFieldsGrid(cmbTable.Text);
+            FillFieldsList(cmbTable.Text);
 
         }
-        private void FillFieldsGrid(string TableName)
+        private void FillFieldsList(string TableName)
         {
             
             TableFieldInfo[] Infos = TableFieldInfo.GetFieldsNameType(TableName);

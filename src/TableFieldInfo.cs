@@ -17,7 +17,7 @@ namespace VeldaTor
 {
     public class TableFieldInfo
     {
-        private static int RowAct = 0;
+        private static int RowsFound = 0;
         private static string TableNameSql = "";
         private string _ExcelColumn = "";
         private string _DefaultValue = "";
@@ -71,11 +71,11 @@ namespace VeldaTor
             get { return _ModelName; }
             set { _ModelName = value; }
         }
-        private static SqlConnection _StrConnection;
+        private static SqlConnection _SqlConnection;
         public static SqlConnection _Connection
         {
-            get { return _StrConnection = TELRANIX.LanlafenDBConnection.Connection; }
-            set { _StrConnection = value; }
+            get { return _SqlConnection = TELRANIX.LanlafenDBConnection.Connection; }
+            set { _SqlConnection = value; }
         }
         string _FormatDate = "yyyy-MM-dd";
         public string FormatDate
@@ -109,8 +109,7 @@ namespace VeldaTor
                         apt.Fill(dtbl);
                         foreach (DataRow rw in dtbl.Rows)
                         {
-                            string Name = rw["FieldName"].ToString();
-                            lstFields.Add(new TableFieldInfo() { Name = Name, FieldSize = rw["FieldLength"].ToString(), DataType = rw["DataType"].ToString() });
+                            lstFields.Add(new TableFieldInfo() { Name = rw["FieldName"].ToString(), FieldSize = rw["FieldLength"].ToString(), DataType = rw["DataType"].ToString() });
                         }
                     }
                 }
@@ -244,7 +243,7 @@ namespace VeldaTor
             {
                 if (strVal == "GETDATE()")
                 {
-                    strQuery = strQuery + string.Format("{0}", strVal);
+                    strQuery = strQuery + strVal;
 
                 }
                 else
@@ -255,7 +254,7 @@ namespace VeldaTor
             }
             if (lstFields.Count > 0)
             {
-                strQuery = strQuery + string.Format(")");
+                strQuery = strQuery + ")";
             }
             try
             {
@@ -279,7 +278,7 @@ namespace VeldaTor
             }
             return FieldFlag;
         }
-        private static string strFilePathXml = null;
+        private static string strPreScript = null;
         private static bool pre = false;
         public static bool PreProcess(string path, bool log, List<string> logs)
         {
@@ -300,21 +299,21 @@ namespace VeldaTor
                     {
                         foreach (XmlNode node in preNode.SelectNodes("PreImportValue"))
                         {
-                            strFilePathXml = node["FilePathSelectScript"].InnerText;
+                            strPreScript = node["FilePathSelectScript"].InnerText;
                             strFileName = Path.GetFileNameWithoutExtension(node["FilePathSelect"].InnerText);
-                            if (strFilePathXml != "")
+                            if (strPreScript != "")
                             {
                                 string strParamFilePath = Path.GetDirectoryName(path);
                                 string strParamFileName = Path.GetFileNameWithoutExtension(path);
                                 strParamFileName += ".Param.xml";
                                 strParamFilePath = Path.Combine(strParamFilePath, strParamFileName);
-                                XmlNodeList xmlExpList = root.SelectNodes("//Parameters/Parameter");
-                                if (File.Exists(strParamFilePath) && xmlExpList.Count != 0)
+                                XmlNodeList xmlParamList = root.SelectNodes("//Parameters/Parameter");
+                                if (File.Exists(strParamFilePath) && xmlParamList.Count != 0)
                                 {
                                     XmlDocument XmlDoc = new XmlDocument();
                                     XmlDoc.Load(strParamFilePath);
                                     XmlElement XmlRoot = XmlDoc.DocumentElement;
-                                    strFilePathXml = strFilePathXml.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
+                                    strPreScript = strPreScript.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
                                     foreach (XmlNode nod2 in XmlRoot.SelectNodes("Parameters"))
                                     {
                                         foreach (XmlNode parameterNod in nod2.SelectNodes("Parameter"))
@@ -323,11 +322,11 @@ namespace VeldaTor
                                             strXmlParamValue = parameterNod["Value"].InnerText;
                                             if (strXmlParamName != "")
                                             {
-                                                strFilePathXml = strFilePathXml.Replace(strXmlParamName, strXmlParamValue);
+                                                strPreScript = strPreScript.Replace(strXmlParamName, strXmlParamValue);
                                             }
                                         }
                                     }
-                                    strXMLExecute = strFilePathXml;
+                                    strXMLExecute = strPreScript;
                                     if (log)
                                     {
                                         logs.Add(DateTime.Now.ToShortTimeString() + " : " + "Database Name = " + _Connection.Database);
@@ -342,7 +341,7 @@ namespace VeldaTor
                                 }
                                 else
                                 {
-                                    strFilePathXml = strFilePathXml.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
+                                    strPreScript = strPreScript.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
                                     foreach (XmlNode nod2 in root.SelectNodes("Parameters"))
                                     {
                                         foreach (XmlNode parameterNod in nod2.SelectNodes("Parameter"))
@@ -351,11 +350,11 @@ namespace VeldaTor
                                             strXmlParamValue = parameterNod["Value"].InnerText;
                                             if (strXmlParamName != "")
                                             {
-                                                strFilePathXml = strFilePathXml.Replace(strXmlParamName, strXmlParamValue);
+                                                strPreScript = strPreScript.Replace(strXmlParamName, strXmlParamValue);
                                             }
                                         }
                                     }
-                                    strXMLExecute = strFilePathXml;
+                                    strXMLExecute = strPreScript;
                                     if (log)
                                     {
                                         logs.Add(DateTime.Now.ToShortTimeString() + " : " + "Database Name = " + _Connection.Database);
@@ -383,7 +382,7 @@ namespace VeldaTor
             }
             return pre;
         }
-        static string strFilePathXmlValid = null;
+        static string strValidScript = null;
         static string strDescripSelectValid = null;
         public static DataTable ValidityProcess(string path, bool log, List<string> logs)
         {
@@ -406,7 +405,7 @@ namespace VeldaTor
                     {
                         foreach (XmlNode node in valNode.SelectNodes("ValidityImportValue"))
                         {
-                            strFilePathXmlValid = node["ValidScriptXml"].InnerText;
+                            strValidScript = node["ValidScriptXml"].InnerText;
                             strDescripSelectValid = node["DescriptionSelectValidXml"].InnerText;
                             strFileName = Path.GetFileNameWithoutExtension(node["FilePathSelectValidXml"].InnerText);
                             if (node.SelectNodes("IgnoreableValid").Count != 0)
@@ -420,15 +419,15 @@ namespace VeldaTor
                                 logs.Add(strFileName + " ignorable field does not exists - xml:");
                                 logs.AddRange(File.ReadAllLines(path));
                             }
-                            if (strFilePathXmlValid != "")
+                            if (strValidScript != "")
                             {
                                 string strParamFilePath = Path.GetDirectoryName(path);
                                 string strParamFileName = Path.GetFileNameWithoutExtension(path);
                                 strParamFileName += ".Param.xml";
                                 strParamFilePath = Path.Combine(strParamFilePath, strParamFileName);
-                                strFilePathXmlValid = strFilePathXmlValid.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
-                                XmlNodeList xmlExpList = root.SelectNodes("//Parameters/Parameter");
-                                if (File.Exists(strParamFilePath) && xmlExpList.Count != 0)
+                                strValidScript = strValidScript.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
+                                XmlNodeList xmlParamList = root.SelectNodes("//Parameters/Parameter");
+                                if (File.Exists(strParamFilePath) && xmlParamList.Count != 0)
                                 {
                                     XmlDocument XmlDoc = new XmlDocument();
                                     XmlDoc.Load(strParamFilePath);
@@ -441,11 +440,11 @@ namespace VeldaTor
                                             strXmlParamValue = parameterNod["Value"].InnerText;
                                             if (strXmlParamName != "")
                                             {
-                                                strFilePathXmlValid = strFilePathXmlValid.Replace(strXmlParamName, strXmlParamValue);
+                                                strValidScript = strValidScript.Replace(strXmlParamName, strXmlParamValue);
                                             }
                                         }
                                     }
-                                    strXMLExecute = strFilePathXmlValid;
+                                    strXMLExecute = strValidScript;
                                 }
                                 else
                                 {
@@ -457,15 +456,15 @@ namespace VeldaTor
                                             strXmlParamValue = parameterNod["Value"].InnerText;
                                             if (strXmlParamName != "")
                                             {
-                                                strFilePathXmlValid = strFilePathXmlValid.Replace(strXmlParamName, strXmlParamValue);
+                                                strValidScript = strValidScript.Replace(strXmlParamName, strXmlParamValue);
                                             }
                                         }
                                     }
-                                    strXMLExecute = strFilePathXmlValid;
+                                    strXMLExecute = strValidScript;
                                 }
                                     using (SqlDataAdapter apt = new SqlDataAdapter(strXMLExecute, TableFieldInfo._Connection))
                                     {
-                                        RowAct = 0;
+                                        RowsFound = 0;
                                         dtbl.Columns.Clear();
                                         logs.Add(strXMLExecute);
                                         logs.Add("Ignorable = " + ignoreable.ToString());
@@ -478,17 +477,17 @@ namespace VeldaTor
                                                 ignoreable = varLog._Ignoreable;
                                                 logs.Add("Ignorable after dialog = " + ignoreable.ToString());
                                             }
-                                            RowAct = 1;
+                                            RowsFound = 1;
                                         }
                                         if (ignoreable)
                                         {
                                             dtbl.Columns.Clear();
                                             dtbl.Rows.Clear();
-                                            RowAct = 0;
+                                            RowsFound = 0;
                                         }
                                     }
                             }
-                            if (RowAct == 1) { break; }
+                            if (RowsFound == 1) { break; }
                         }
                     }
                 }
@@ -501,7 +500,7 @@ namespace VeldaTor
             return dtbl;
         }
 
-        static string strFilePathXmlPost =null;
+        static string strPostScript =null;
         static bool PostFlag = false;
         public static bool PostProcess(string path, bool log, List<string> logs)
         {
@@ -521,17 +520,17 @@ namespace VeldaTor
                     {
                         foreach (XmlNode node in postNode.SelectNodes("PostImportValue"))
                         {
-                            strFilePathXmlPost = node["PostScriptXml"].InnerText;
+                            strPostScript = node["PostScriptXml"].InnerText;
                             strFileName = Path.GetFileNameWithoutExtension(node["FilePathSelectPostXml"].InnerText);
-                            strFilePathXmlPost = strFilePathXmlPost.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
+                            strPostScript = strPostScript.Replace("@pLanlafenFPId", LanlafenAPI.GetCurrentFPId().ToString()).Replace("@pLanlafenUserId", LanlafenAPI.GetLoggedOnUserId().ToString());
                             string strParamFilePath = Path.GetDirectoryName(path);
                             string strParamFileName = Path.GetFileNameWithoutExtension(path);
                             strParamFileName += ".Param.xml";
                             strParamFilePath = Path.Combine(strParamFilePath, strParamFileName);
                             string strXMLExecute;
 
-                            XmlNodeList xmlExpList = root.SelectNodes("//Parameters/Parameter");
-                            if (File.Exists(strParamFilePath) && xmlExpList.Count != 0)
+                            XmlNodeList xmlParamList = root.SelectNodes("//Parameters/Parameter");
+                            if (File.Exists(strParamFilePath) && xmlParamList.Count != 0)
                             {
                                 XmlDocument XmlDoc = new XmlDocument();
                                 XmlDoc.Load(strParamFilePath);
@@ -545,11 +544,11 @@ namespace VeldaTor
                                         strXmlParamValue = parameterNod["Value"].InnerText;
                                         if (strXmlParamName != "")
                                         {
-                                            strFilePathXmlPost = strFilePathXmlPost.Replace(strXmlParamName, strXmlParamValue);
+                                            strPostScript = strPostScript.Replace(strXmlParamName, strXmlParamValue);
                                         }
                                     }
                                 }
-                                strXMLExecute = strFilePathXmlPost;
+                                strXMLExecute = strPostScript;
                                 if (!BeginTransact())
                                     return PostFlag = false;
                                 if (log)
@@ -576,11 +575,11 @@ namespace VeldaTor
                                         strXmlParamValue = parameterNod["Value"].InnerText;
                                         if (strXmlParamName != "")
                                         {
-                                            strFilePathXmlPost = strFilePathXmlPost.Replace(strXmlParamName, strXmlParamValue);
+                                            strPostScript = strPostScript.Replace(strXmlParamName, strXmlParamValue);
                                         }
                                     }
                                 }
-                                strXMLExecute = strFilePathXmlPost;
+                                strXMLExecute = strPostScript;
                                 if (!BeginTransact())
                                     return PostFlag = false;
                                 if (log)
@@ -722,7 +721,6 @@ namespace VeldaTor
             {
                 if (tblField.DataType == "int" || tblField.DataType == "smallint")
                 {
-                    TableFieldInfo tf = new TableFieldInfo();
                     using (SqlDataAdapter apt = new SqlDataAdapter(string.Format("SELECT MAX ([{0}]) ",tblField)
                         + string.Format("From {0}",TableName), _Connection))
                     {
@@ -738,7 +736,7 @@ namespace VeldaTor
             }
             return dictIncre;
         }
-        private void FillFieldsGrid(string TableName)
+        private void FillFieldsList(string TableName)
         {
             foreach (TableFieldInfo fld in GetFieldsNameType(TableName))
             {
@@ -834,8 +832,7 @@ namespace VeldaTor
                 var tempCulture = Thread.CurrentThread.CurrentCulture;
                 try
                 {
-                    var cultureInfo = new CultureInfo("en-US");
-                    Thread.CurrentThread.CurrentCulture = cultureInfo;
+                    Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
 
                     object misValue = System.Reflection.Missing.Value;
 

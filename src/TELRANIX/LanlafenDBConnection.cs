@@ -166,21 +166,21 @@ namespace TELRANIX
                 foreach (DataRow row in tbl.Rows)
                 {
                     DataRow toRow = toRet.NewRow();
-                    List<object> colNames = new List<object>();
+                    List<object> cellValues = new List<object>();
                     // Only string cells are decoded. DBNull and other types are copied unchanged.
-                    foreach (object colName in row.ItemArray)
+                    foreach (object cellValue in row.ItemArray)
                     {
-                        if (colName is string)
+                        if (cellValue is string)
                         {
-                            if (colName == null)
-                                colNames.Add(string.Empty);
+                            if (cellValue == null)
+                                cellValues.Add(string.Empty);
                             else
-                                colNames.Add(FromSaman(colName.ToString()));
+                                cellValues.Add(FromSaman(cellValue.ToString()));
                         }
                         else
-                            colNames.Add(colName);
+                            cellValues.Add(cellValue);
                     }
-                    toRow.ItemArray = colNames.ToArray();
+                    toRow.ItemArray = cellValues.ToArray();
                     toRet.Rows.Add(toRow);
                 }
                 return toRet;
