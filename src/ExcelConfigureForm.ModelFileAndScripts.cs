@@ -548,7 +548,6 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				DataGridView dataG = grdPreprocess;
 				try {
-					int i = dataG.Rows.Count;
 					// SelectedCells[0] throws when nothing is selected. The empty catch turns that
 					// into a no-op, and the same holds in every move handler below.
 					int rowNumber = dataG.SelectedCells[0].OwningRow.Index;
@@ -600,7 +599,6 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				DataGridView dataG = grdPreprocess;
 				try {
-					int i = dataG.Rows.Count;
 					int rowNumber = dataG.SelectedCells[0].OwningRow.Index;
 					if (rowNumber == 0) {
 						return;
@@ -651,7 +649,6 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				DataGridView dataG = grdValidity;
 				try {
-					int i = dataG.Rows.Count;
 					int rowNumber = dataG.SelectedCells[0].OwningRow.Index;
 					if (rowNumber == 0) {
 						return;
@@ -695,7 +692,6 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				DataGridView dataG = grdValidity;
 				try {
-					int i = dataG.Rows.Count;
 					int rowNumber = dataG.SelectedCells[0].OwningRow.Index;
 					if (rowNumber == 0) {
 						return;
@@ -738,7 +734,6 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				DataGridView dataG = grdPost;
 				try {
-					int i = dataG.Rows.Count;
 					int rowNumber = dataG.SelectedCells[0].OwningRow.Index;
 					if (rowNumber == 0) {
 						return;
@@ -781,7 +776,6 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				DataGridView dataG = grdPost;
 				try {
-					int i = dataG.Rows.Count;
 					int rowNumber = dataG.SelectedCells[0].OwningRow.Index;
 					if (rowNumber == 0) {
 						return;

@@ -84,7 +84,6 @@ namespace VeldaTor
             if (lstConnections.SelectedIndex != -1)
             {
                 items = lstConnections.Text.Split(new string[]{" = "},StringSplitOptions.RemoveEmptyEntries);
-                ListBox.SelectedObjectCollection si = lstConnections.SelectedItems;
                 // Only an entry that splits into exactly two parts is applied.
                 if (items.Length == 2)
                 {
@@ -155,36 +154,29 @@ namespace VeldaTor
                     }
                 }
 
-            int MaxLength  ;
+            int MaxColumnCount  ;
             if (MaxStr.Length == 1)
             {
-                MaxLength = MaxStr[0] - 'A' + 1;
+                MaxColumnCount = MaxStr[0] - 'A' + 1;
             }
             else
             {
                 // Only the first letter counts, rounding up to the last column that starts with
                 // it: "BC" gives 2*26+26 = 78, the number of columns through "BZ".
-                MaxLength = (MaxStr[0] - 'A' + 1) * 26 + 26;
+                MaxColumnCount = (MaxStr[0] - 'A' + 1) * 26 + 26;
             }
 
             // The list must reach the highest saved link even when the sheet reports fewer
             // columns, so that link can still be selected.
-            _ExcelColumnsCount = Math.Max(MaxLength, _ExcelColumnsCount);
+            _ExcelColumnsCount = Math.Max(MaxColumnCount, _ExcelColumnsCount);
 
             for (int i = 0; i < _ExcelColumnsCount; i++)
             {
-                string ExcelCol  = VeldaTor .ColumnIndexToColumnHeader (i);
-                lstExcelColumns.Items.Add(ExcelCol);
+                lstExcelColumns.Items.Add(VeldaTor.ColumnIndexToColumnHeader(i));
             }
 
             cmbTable.Items.Clear();
-            string[] col = TableFieldInfo.Tables;
-            List<string> tables = new List<string>();
-            foreach (string x in col)
-            {
-                tables.Add(x);
-            }
-            cmbTable.Items.AddRange(tables.ToArray ());
+            cmbTable.Items.AddRange(TableFieldInfo.Tables);
             UpdateConnections();
 
         }
@@ -289,7 +281,7 @@ namespace VeldaTor
                     btnUnlink.Enabled = true;
                     btnLink.Enabled = false;
                     ActivateCorrespondingConnection();
-                    return; ;
+                    return;
                 }
             lstExcelColumns.SelectedIndex = -1;
             btnLink.Enabled = true;

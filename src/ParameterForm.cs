@@ -244,8 +244,7 @@ namespace VeldaTor
             // cell.
             if ((this._EnableEdit == true) && this.grdParameter.CurrentCell != null)
             {
-                Int32 _RowIndx = this.grdParameter.CurrentCell.RowIndex;
-                this.grdParameter.Rows.RemoveAt(_RowIndx);
+                this.grdParameter.Rows.RemoveAt(this.grdParameter.CurrentCell.RowIndex);
             }
         }
 
@@ -279,7 +278,7 @@ namespace VeldaTor
                                 // 03/21/2014.
                                 String _Date = PersianDateConverter.ToGregorianDate(PersianDate.Parse(_NewParam.Value)).ToString();
                                 _Date = DateTime.Parse(_Date).ToString("MM/dd/yyyy");
-                                _NewParam.Value = _Date.ToString();
+                                _NewParam.Value = _Date;
                             }
                         }
                         catch { }
