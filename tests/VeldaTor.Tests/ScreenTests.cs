@@ -174,14 +174,14 @@ namespace VeldaTor.Tests
             return Registry.CurrentUser.OpenSubKey("Software\\TELRANIX\\Lanlafen Accounting System\\Recent File List", true);
         }
 
-        // ---- 1. open the screen
+        // ---- open the screen
 
         [Fact]
         public void OpeningRestoresTheLastModelAndThePreviewSettingsAndListsTheUDTables()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen1; CREATE TABLE UD_Screen1 (Title nvarchar(50))");
+            Query("DROP TABLE IF EXISTS UD_ScreenOpen; CREATE TABLE UD_ScreenOpen (Title nvarchar(50))");
             string dir = TempDir();
-            string model = Model(dir, "UD_Screen1", Field("Title", "nvarchar", "100", "Excel", "C"), Scripts("p.sql"), Scripts("i.sql"), Scripts("q.sql"));
+            string model = Model(dir, "UD_ScreenOpen", Field("Title", "nvarchar", "100", "Excel", "C"), Scripts("p.sql"), Scripts("i.sql"), Scripts("q.sql"));
             VeldaTorSettings.ShowPreview = true;
             VeldaTorSettings.LimitSampleFileRows = true;
             VeldaTorSettings.SampleFilePreviewLimit = 7;
@@ -192,9 +192,9 @@ namespace VeldaTor.Tests
             Open(model);
             Assert.Equal(model, G<TextBox>("txtXmlFilePath").Text);
             Assert.Equal("آزمون", G<TextBox>("txtModelName").Text);
-            Assert.Contains("UD_Screen1", G<ComboBox>("cmbTable").Items.Cast<string>());
+            Assert.Contains("UD_ScreenOpen", G<ComboBox>("cmbTable").Items.Cast<string>());
             Assert.DoesNotContain(G<ComboBox>("cmbTable").Items.Cast<string>(), t => !t.StartsWith("UD_"));
-            Assert.Equal("UD_Screen1", G<ComboBox>("cmbTable").Text);
+            Assert.Equal("UD_ScreenOpen", G<ComboBox>("cmbTable").Text);
             Assert.Equal(new[] { "Title nvarchar Excel C" }, Fields());
             Assert.Equal(new[] { "A", "B", "C" }, G<ComboBox>("cmbExcel").Items.Cast<string>());
             Assert.Equal(new[] { Path.Combine(dir, "p.sql") }, Column(G<DataGridView>("grdPreprocess"), 1));
@@ -206,15 +206,15 @@ namespace VeldaTor.Tests
             Assert.Empty(Messages);
         }
 
-        // ---- 2. open a model file
+        // ---- open a model file
 
         [Fact]
         public void LoadXmlReplacesTheScreenWithTheChosenModel()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen2; CREATE TABLE UD_Screen2 (Title nvarchar(50))");
+            Query("DROP TABLE IF EXISTS UD_ScreenModel; CREATE TABLE UD_ScreenModel (Title nvarchar(50))");
             string dir = TempDir();
-            string first = Model(dir, "UD_Screen1", "", Scripts("old.sql"), name: "First.xml");
-            string second = Model(dir, "UD_Screen2", Field("Title", "nvarchar", "100", "Excel", "AB") + Field("Made", "datetime", "8").Replace("Miladi", "Shamsi"),
+            string first = Model(dir, "UD_ScreenOpen", "", Scripts("old.sql"), name: "First.xml");
+            string second = Model(dir, "UD_ScreenModel", Field("Title", "nvarchar", "100", "Excel", "AB") + Field("Made", "datetime", "8").Replace("Miladi", "Shamsi"),
                 Scripts("p.sql"), Scripts("i.sql", "v.sql"), Scripts("q.sql"), name: "Second.xml");
             Patch(second, "<SalaryDataBase>0</SalaryDataBase><ExcelBugFix>1</ExcelBugFix><Type>اکسل</Type><Delimiter>Comma</Delimiter>",
                 "<SalaryDataBase>1</SalaryDataBase><ExcelBugFix>0</ExcelBugFix><Type>متنی</Type><Delimiter>Semicolon</Delimiter>");
@@ -225,7 +225,7 @@ namespace VeldaTor.Tests
             Assert.Equal(second, VeldaTorSettings.FilePath);
             Assert.True(G<CheckBox>("chkSalary").Checked);
             Assert.False(G<CheckBox>("chkExcelBugFix").Checked);
-            Assert.Equal(new[] { Text, "Semicolon", "UD_Screen2" }, new[] { "cmbType", "cmbDelimiter", "cmbTable" }.Select(n => G<ComboBox>(n).Text));
+            Assert.Equal(new[] { Text, "Semicolon", "UD_ScreenModel" }, new[] { "cmbType", "cmbDelimiter", "cmbTable" }.Select(n => G<ComboBox>(n).Text));
             Assert.Equal(new[] { "Title nvarchar 100 Excel   AB yyyy-MM-dd 0 Miladi", "Made datetime 8 DefaultValue    yyyy-MM-dd 0 Shamsi" },
                 G<ListBox>("lstTableFields").Items.Cast<TableFieldInfo>().Select(Describe));
             Assert.Equal("AZ", G<ComboBox>("cmbExcel").Items.Cast<string>().Last());
@@ -248,37 +248,37 @@ namespace VeldaTor.Tests
             Assert.Empty(Fields());
         }
 
-        // ---- 3. the target table
+        // ---- the target table
 
         [Fact]
         public void ChoosingATableListsItsFieldsAndFindTableNarrowsByTypedText()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen3; CREATE TABLE UD_Screen3 (Title nvarchar(50), Code int, Made datetime);"
-                + "DROP TABLE IF EXISTS UD_Screen3Found; CREATE TABLE UD_Screen3Found (Other int)");
+            Query("DROP TABLE IF EXISTS UD_ScreenTable; CREATE TABLE UD_ScreenTable (Title nvarchar(50), Code int, Made datetime);"
+                + "DROP TABLE IF EXISTS UD_ScreenTableFound; CREATE TABLE UD_ScreenTableFound (Other int)");
             Open("");
-            G<ComboBox>("cmbTable").SelectedItem = "UD_Screen3";
+            G<ComboBox>("cmbTable").SelectedItem = "UD_ScreenTable";
             Assert.Equal(new[] { "Title nvarchar DefaultValue", "Code int DefaultValue", "Made datetime DefaultValue" }, Fields());
             AltW(true);
             string[] offered = null;
             OnDialog<FindTable>(d =>
             {
-                In<TextBox>(d, "txtSearch").Text = "screen3f";
+                In<TextBox>(d, "txtSearch").Text = "screentablef";
                 offered = In<ListBox>(d, "lstTables").Items.Cast<string>().ToArray();
                 In<Button>(d, "btnOK").PerformClick();
             });
             Click(form, "btnFindTable_Click");
-            Assert.Equal(new[] { "UD_Screen3Found" }, offered);
-            Assert.Equal("UD_Screen3Found", form.Tablename);
-            Assert.Equal("UD_Screen3Found", G<ComboBox>("cmbTable").Text);
+            Assert.Equal(new[] { "UD_ScreenTableFound" }, offered);
+            Assert.Equal("UD_ScreenTableFound", form.Tablename);
+            Assert.Equal("UD_ScreenTableFound", G<ComboBox>("cmbTable").Text);
             Assert.Equal(new[] { "Other int DefaultValue" }, Fields());
         }
 
-        // ---- 4. a field's settings
+        // ---- a field's settings
 
         [Fact]
         public void SelectingAFieldShowsItsSettingsWithoutWritingAndEditingWritesThemBack()
         {
-            string model = Model(TempDir(), "UD_Screen4", Field("Title", "nvarchar", "100", "Excel", "B") + Field("Code", "int", "4", "Incremental")
+            string model = Model(TempDir(), "UD_ScreenField", Field("Title", "nvarchar", "100", "Excel", "B") + Field("Code", "int", "4", "Incremental")
                 + Field("Made", "datetime", "8", "DefaultValue", "", "1393/01/01").Replace("Miladi", "Shamsi").Replace("<PersianNum>0", "<PersianNum>1"));
             Open(model, edit: true);
             ListBox list = G<ListBox>("lstTableFields");
@@ -327,7 +327,7 @@ namespace VeldaTor.Tests
             Assert.Equal(before, fields.Select(Describe));
         }
 
-        // ---- 5. sample workbook
+        // ---- sample workbook
 
         [Fact]
         public void ASampleWorkbookListsItsSheetsAndPreviewsTheChosenOneWithinTheRowLimit()
@@ -367,7 +367,7 @@ namespace VeldaTor.Tests
             Assert.Contains("برگه ورودی 3", Messages.Single());
         }
 
-        // ---- 6. sample text files
+        // ---- sample text files
 
         [Theory]
         [InlineData("Comma", "1", "2;3\t4 5|6")]
@@ -435,13 +435,13 @@ namespace VeldaTor.Tests
             Assert.Empty(Messages);
         }
 
-        // ---- 7. mapping
+        // ---- mapping
 
         [Fact]
         public void MappingLinksAFieldToAColumnAndOKHandsTheFieldsAndTableBack()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen7; CREATE TABLE UD_Screen7 (Title nvarchar(50), Code int)");
-            Open(Model(TempDir(), "UD_Screen7", Field("Title", "nvarchar", "100") + Field("Code", "int", "4", "Excel", "C")), edit: true);
+            Query("DROP TABLE IF EXISTS UD_ScreenMap; CREATE TABLE UD_ScreenMap (Title nvarchar(50), Code int)");
+            Open(Model(TempDir(), "UD_ScreenMap", Field("Title", "nvarchar", "100") + Field("Code", "int", "4", "Excel", "C")), edit: true);
             string[] columns = null, connections = null;
             OnDialog<ExcelMapFieldsForm>(m =>
             {
@@ -455,15 +455,15 @@ namespace VeldaTor.Tests
             Click(form, "btnMapFields_Click");
             Assert.Equal(new[] { "A", "B", "C" }, columns);
             Assert.Equal(new[] { "B = Title", "C = Code" }, connections);
-            Assert.Equal("UD_Screen7", form.Tablename);
-            Assert.Equal("UD_Screen7", G<ComboBox>("cmbTable").Text);
+            Assert.Equal("UD_ScreenMap", form.Tablename);
+            Assert.Equal("UD_ScreenMap", G<ComboBox>("cmbTable").Text);
             Assert.Equal(new[] { "Title nvarchar Excel B", "Code int Excel C" }, Fields());
         }
 
         [Fact]
         public void UnlinkingClearsTheColumnAndAConnectionSelectsItsColumnAndField()
         {
-            Open(Model(TempDir(), "UD_Screen7", Field("Code", "int", "4", "Excel", "AB") + Field("Title", "nvarchar", "100", "Excel", "A")
+            Open(Model(TempDir(), "UD_ScreenMap", Field("Code", "int", "4", "Excel", "AB") + Field("Title", "nvarchar", "100", "Excel", "A")
                 + Field("Name", "nvarchar", "100", "Excel", "A")), edit: true);
             List<string> seen = new List<string>();
             OnDialog<ExcelMapFieldsForm>(m =>
@@ -484,7 +484,7 @@ namespace VeldaTor.Tests
             Assert.Equal("Title nvarchar DefaultValue", Fields()[1]);
         }
 
-        // ---- 8. scripts
+        // ---- scripts
 
         void AddScript(string handler, string file, bool ignoreable = false)
         {
@@ -504,7 +504,7 @@ namespace VeldaTor.Tests
             string dir = TempDir(), source = TempDir();
             foreach (string name in new[] { "pre", "val", "post" })
                 File.WriteAllText(Path.Combine(source, name + ".sql"), "SELECT '" + name + "'");
-            Open(Model(dir, "UD_Screen8", ""), edit: true);
+            Open(Model(dir, "UD_ScreenScripts", ""), edit: true);
             AddScript("btnLoadSqlPreprocess_Click", Path.Combine(source, "pre.sql"));
             AddScript("btnLoadSqlvalidity_Click", Path.Combine(source, "val.sql"), true);
             AddScript("btnLoadSqlPost_Click", Path.Combine(source, "post.sql"));
@@ -521,7 +521,7 @@ namespace VeldaTor.Tests
         [Fact]
         public void ScriptsMoveFirstPreviousNextLastAndAreRemovedInEachList()
         {
-            Open(Model(TempDir(), "UD_Screen8", "", Scripts("a", "b", "c"), Scripts("a", "b", "c"), Scripts("a", "b", "c")), edit: true);
+            Open(Model(TempDir(), "UD_ScreenScripts", "", Scripts("a", "b", "c"), Scripts("a", "b", "c"), Scripts("a", "b", "c")), edit: true);
             foreach (string[] list in new[] {
                 new[] { "grdPreprocess", "btnFirst", "btnNext", "btnLast", "btnPrevious", "btnRemove" },
                 new[] { "grdValidity", "btnFirstVal", "btnNextVal", "btnLastVal", "btnPreviousVal", "btnRemoveValidity" },
@@ -541,12 +541,12 @@ namespace VeldaTor.Tests
             }
         }
 
-        // ---- 9 and 22. parameters
+        // ---- parameters
 
         [Fact]
         public void AParameterTypedAsAPersianDateIsStoredGregorianAndADeletedOneIsDropped()
         {
-            string model = Model(TempDir(), "UD_Screen9", "", parameters: new[] { new[] { "@pOld", "1", "قدیم", "عدد" } });
+            string model = Model(TempDir(), "UD_ScreenParameters", "", parameters: new[] { new[] { "@pOld", "1", "قدیم", "عدد" } });
             Open(model, edit: true);
             string[] shown = null;
             OnDialog<ParameterForm>(p =>
@@ -575,7 +575,7 @@ namespace VeldaTor.Tests
         [Fact]
         public void EditParameterFormWantsANameAndValueAndAsksAboutANonPersianDate()
         {
-            Open(Model(TempDir(), "UD_Screen9", ""), edit: true);
+            Open(Model(TempDir(), "UD_ScreenParameters", ""), edit: true);
             List<string> steps = new List<string>();
             OnDialog<ParameterForm>(p =>
             {
@@ -601,7 +601,7 @@ namespace VeldaTor.Tests
         public void InARunParameterFormReadsTheSavedValuesShowsDatesPersianAndLetsOnlyTheValueChange()
         {
             string dir = TempDir();
-            string model = Model(dir, "UD_Screen22", "", parameters: new[] { new[] { "@pFrom", "01/01/2015", "از", Date } });
+            string model = Model(dir, "UD_ScreenRun", "", parameters: new[] { new[] { "@pFrom", "01/01/2015", "از", Date } });
             File.WriteAllText(Path.Combine(dir, "Model.Param.xml"), "<ImportModel><Parameters><Parameter><ParameterText>@pFrom</ParameterText>"
                 + "<Value>03/21/2014</Value><PersianName>از</PersianName><ValueType>تاریخ</ValueType></Parameter>"
                 + "<Parameter><ParameterText>@pN</ParameterText><Value>5</Value><PersianName>ن</PersianName></Parameter></Parameters></ImportModel>");
@@ -625,14 +625,14 @@ namespace VeldaTor.Tests
             Assert.Equal(new[] { "@pFrom 03/21/2015 تاریخ", "@pN 5 " }, run.Params.Select(p => p.Parameter + " " + p.Value + " " + p.ValueType));
         }
 
-        // ---- 10. save and OK
+        // ---- save and OK
 
         [Fact]
         public void ASavedModelReadsBackTheSameInANewScreen()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen10; CREATE TABLE UD_Screen10 (Title nvarchar(50), Code int, Made datetime)");
+            Query("DROP TABLE IF EXISTS UD_ScreenOK; CREATE TABLE UD_ScreenOK (Title nvarchar(50), Code int, Made datetime)");
             string dir = TempDir();
-            string model = Model(dir, "UD_Screen10", Field("Title", "nvarchar", "100", "Excel", "B")
+            string model = Model(dir, "UD_ScreenOK", Field("Title", "nvarchar", "100", "Excel", "B")
                 + Field("Code", "int", "4", "IncDefaultValue").Replace("<IncDefaultVal>", "<IncDefaultVal>7")
                 + Field("Made", "datetime", "8", "DefaultValue", "", "1393/01/01").Replace("Miladi", "Shamsi").Replace("<PersianNum>0", "<PersianNum>1").Replace("yyyy-MM-dd", "yyyy/MM/dd"),
                 Scripts("p.sql"), Scripts("i.sql", "v.sql"), Scripts("q.sql"), new[] { new[] { "@pV", "5", "مقدار", "عدد" } });
@@ -650,7 +650,7 @@ namespace VeldaTor.Tests
             Open(model);
             Assert.Equal("ذخیره", G<TextBox>("txtModelName").Text);
             Assert.False(G<CheckBox>("chkExcelBugFix").Checked);
-            Assert.Equal(new[] { Text, "UTF-8", "UD_Screen10" }, new[] { "cmbType", "cmbEncoding", "cmbTable" }.Select(n => G<ComboBox>(n).Text));
+            Assert.Equal(new[] { Text, "UTF-8", "UD_ScreenOK" }, new[] { "cmbType", "cmbEncoding", "cmbTable" }.Select(n => G<ComboBox>(n).Text));
             Assert.Equal(fields, G<ListBox>("lstTableFields").Items.Cast<TableFieldInfo>().Select(Describe));
             Assert.Equal(scripts, new[] { "grdPreprocess", "grdValidity", "grdPost" }.Select(g => Rows(G<DataGridView>(g))));
             Assert.Equal(new object[] { true, false }, G<DataGridView>("grdValidity").Rows.Cast<DataGridViewRow>().Select(r => r.Tag));
@@ -667,8 +667,8 @@ namespace VeldaTor.Tests
         [Fact]
         public void OKWritesTheModelRecordsItsPathAndStoresThePreviewSettings()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen10; CREATE TABLE UD_Screen10 (Title nvarchar(50))");
-            string model = Model(TempDir(), "UD_Screen10", Field("Title", "nvarchar", "100", "Excel", "A"));
+            Query("DROP TABLE IF EXISTS UD_ScreenOK; CREATE TABLE UD_ScreenOK (Title nvarchar(50))");
+            string model = Model(TempDir(), "UD_ScreenOK", Field("Title", "nvarchar", "100", "Excel", "A"));
             using (RegistryKey key = Recent())
                 foreach (string name in key.GetValueNames())
                     key.DeleteValue(name);
@@ -692,7 +692,7 @@ namespace VeldaTor.Tests
         [Fact]
         public void OKShiftsAFullRecentFileListDownAndLeavesAListedPathAlone()
         {
-            string model = Model(TempDir(), "UD_Screen10", "");
+            string model = Model(TempDir(), "UD_ScreenOK", "");
             using (RegistryKey key = Recent())
                 for (int i = 1; i <= 10; i++)
                     key.SetValue("RecentFile" + i, "old" + i);
@@ -707,7 +707,7 @@ namespace VeldaTor.Tests
         [Fact]
         public void OKKeepsTheScreenOpenWithAMessageUntilEachCheckPasses()
         {
-            Query("DROP TABLE IF EXISTS UD_Screen10; CREATE TABLE UD_Screen10 (Title nvarchar(50))");
+            Query("DROP TABLE IF EXISTS UD_ScreenOK; CREATE TABLE UD_ScreenOK (Title nvarchar(50))");
             string model = Model(TempDir(), "", Field("Code", "int", "4", "Excel") + Field("Num", "int", "4", "IncDefaultValue")
                 + Field("Made", "datetime", "8", "DefaultValue", "", "    /  /") + Field("Paid", "datetime", "8", "Excel", "A"));
             ListBox list = null;
@@ -732,7 +732,7 @@ namespace VeldaTor.Tests
                 refused("Paid"),
                 () => G<MaskedTextBox>("maskDefaultValue").Text = "03212014",
                 refused("نام جدول"),
-                () => { G<ComboBox>("cmbTable").SelectedItem = "UD_Screen10"; Click(form, "btnNew_Click"); },
+                () => { G<ComboBox>("cmbTable").SelectedItem = "UD_ScreenOK"; Click(form, "btnNew_Click"); },
                 refused("مسیر فایل مدل"),
                 () => G<TextBox>("txtXmlFilePath").Text = model,
                 refused("نام فایل مدل"),
@@ -745,15 +745,15 @@ namespace VeldaTor.Tests
                 () => { G<TextBox>("txtSep").Text = "5,10"; Messages.Clear(); G<Button>("btnOK").PerformClick(); });
             Assert.Equal(DialogResult.OK, result);
             Assert.Empty(Messages);
-            Assert.Equal("UD_Screen10|متنی|اندازه ثابت|5,10", Xml(model, "//Table/@Table") + "|" + Xml(model, "//Type") + "|" + Xml(model, "//TextType") + "|" + Xml(model, "//TextSep"));
+            Assert.Equal("UD_ScreenOK|متنی|اندازه ثابت|5,10", Xml(model, "//Table/@Table") + "|" + Xml(model, "//Type") + "|" + Xml(model, "//TextType") + "|" + Xml(model, "//TextSep"));
         }
 
-        // ---- 11. edit mode
+        // ---- edit mode
 
         [Fact]
         public void WithoutEditModeNothingChangesAndAltWSwitchesItOnAndOff()
         {
-            string model = Model(TempDir(), "UD_Screen11", Field("Title", "nvarchar", "100", "Excel", "B"), Scripts("a"));
+            string model = Model(TempDir(), "UD_ScreenEdit", Field("Title", "nvarchar", "100", "Excel", "B"), Scripts("a"));
             string saved = File.ReadAllText(model);
             Open(model);
             DataGridView grid = G<DataGridView>("grdPreprocess");
@@ -780,7 +780,7 @@ namespace VeldaTor.Tests
             Assert.DoesNotContain(header, n => G<Control>(n).Enabled);
         }
 
-        // ---- 12. payroll database
+        // ---- payroll database
 
         [Fact]
         public void ThePayrollCheckBoxListsThePayrollDatabasesTablesAndBack()
@@ -798,7 +798,7 @@ namespace VeldaTor.Tests
             Assert.DoesNotContain("UD_ScreenPay", G<ComboBox>("cmbTable").Items.Cast<string>());
         }
 
-        // ---- 13. Excel library
+        // ---- Excel library
 
         [Fact]
         public void NoOfficeChoosesTheExcelLibraryAndExcelKillAsksBeforeClosing()
