@@ -58,7 +58,7 @@ namespace VeldaTor
 
         /// <summary>
         /// Each entry reads "column = field name". The parsing in
-        /// lstConnections_SelectedIndexChanged and the prefix match above both depend on this
+        /// lstConnections_SelectedIndexChanged and the whole-entry match above both depend on this
         /// format. Fields with a null or empty column are left out.
         /// </summary>
         private void UpdateConnections()

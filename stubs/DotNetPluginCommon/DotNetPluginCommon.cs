@@ -10,7 +10,7 @@ namespace DotNetPluginCommon
 
     public static class LanlafenAPI
     {
-        /// <summary>The host's current fiscal period and logged-on user; the host example may set them.</summary>
+        /// <summary>The host's current fiscal period and logged-on user; tests may set them.</summary>
         public static int CurrentFPId = 1;
         public static int LoggedOnUserId = 1;
 

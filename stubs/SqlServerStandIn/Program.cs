@@ -30,14 +30,14 @@ static class Program
 sealed class Session
 {
     readonly TcpClient client;
-    readonly NetworkStream s;
+    readonly NetworkStream stream;
     readonly string dir;
     int packetSize = 4096;
     byte packetId;
     long tx;
     SqlEngine db;
 
-    public Session(TcpClient c, string d) { client = c; dir = d; c.NoDelay = true; s = c.GetStream(); }
+    public Session(TcpClient c, string d) { client = c; dir = d; c.NoDelay = true; stream = c.GetStream(); }
 
     public void Run()
     {
@@ -52,8 +52,8 @@ sealed class Session
                     case 0x10: Login(m); break;
                     case 0x01: Respond(false, e => db.Execute(Encoding.Unicode.GetString(m, Skip(m), m.Length - Skip(m)), null, e)); break;
                     case 0x03: Respond(true, e => Rpc(m, e)); break;
-                    case 0x0E: Tm(m); break;
-                    case 0x06: { var w = new W(); w.Done(0xFD, 0x20, 0, 0); Send(w); break; }   // attention ack
+                    case 0x0E: TransactionRequest(m); break;
+                    case 0x06: { var w = new TokenWriter(); w.Done(0xFD, 0x20, 0, 0); Send(w); break; }   // attention ack
                     default: throw new InvalidDataException($"unsupported TDS packet type 0x{type:X2}");
                 }
             }
@@ -70,10 +70,10 @@ sealed class Session
         type = status = 0; data = null;
         for (bool first = true; ; first = false)
         {
-            try { s.ReadExactly(h); } catch (EndOfStreamException) { if (first) return false; throw; }
+            try { stream.ReadExactly(h); } catch (EndOfStreamException) { if (first) return false; throw; }
             if (first) { type = h[0]; status = h[1]; }
             var body = new byte[(h[2] << 8 | h[3]) - 8];
-            s.ReadExactly(body);
+            stream.ReadExactly(body);
             ms.Write(body);
             if ((h[1] & 1) != 0) break;   // EOM
         }
@@ -81,7 +81,7 @@ sealed class Session
         return true;
     }
 
-    void Send(W w)
+    void Send(TokenWriter w)
     {
         byte[] d = w.ToArray();
         var o = new MemoryStream();
@@ -93,7 +93,7 @@ sealed class Session
             o.Write(d, off, n);
             off += n;
         } while (off < d.Length);
-        s.Write(o.GetBuffer(), 0, (int)o.Length);
+        stream.Write(o.GetBuffer(), 0, (int)o.Length);
     }
 
     static int Skip(byte[] m) =>   // length of the ALL_HEADERS block in front of a request
@@ -102,7 +102,7 @@ sealed class Session
     void PreLogin()
     {
         byte[][] opt = [[16, 0, 0x07, 0xD0, 0, 0], [2], [0], [], [0]];   // VERSION, ENCRYPTION=NOT_SUP, INSTOPT, THREADID, MARS off
-        var w = new W();
+        var w = new TokenWriter();
         int off = opt.Length * 5 + 1;
         for (int i = 0; i < opt.Length; i++) { w.U8(i); w.U8(off >> 8); w.U8(off); w.U8(0); w.U8(opt[i].Length); off += opt[i].Length; }
         w.U8(0xFF);
@@ -116,12 +116,12 @@ sealed class Session
         int off = BitConverter.ToUInt16(m, 68), len = BitConverter.ToUInt16(m, 70);
         string name = Encoding.Unicode.GetString(m, off, len * 2).Trim('[', ']', ' ');
         if (name == "") name = "master";
-        var w = new W();
+        var w = new TokenWriter();
         try { db = new SqlEngine(Path.Combine(dir, Path.GetFileName(name) + ".db")); }
         catch (Exception e) { w.Error($"Cannot open database \"{name}\" requested by the login. {e.Message}", 4060); w.Done(0xFD, 2, 0, 0); Send(w); throw new IOException(); }
         size = size is >= 512 and <= 32767 ? size : 4096;
         w.Env(1, name, "master");
-        w.EnvBytes(7, W.Collation, []);
+        w.EnvBytes(7, TokenWriter.Collation, []);
         w.Env(4, size.ToString(), packetSize.ToString());
         const string prog = "SqlServerStandIn";
         w.U8(0xAD); w.U16(1 + 4 + 1 + prog.Length * 2 + 4); w.U8(1); w.Raw([0x74, 0, 0, 4]); w.BStr(prog); w.Raw([16, 0, 0x07, 0xD0]);
@@ -133,7 +133,7 @@ sealed class Session
     /// <summary>Runs a request and sends its tokens; any error becomes an ERROR token and a DONE with DONE_ERROR.</summary>
     void Respond(bool rpc, Action<Action<Result>> work)
     {
-        var w = new W();
+        var w = new TokenWriter();
         try
         {
             if (db == null) throw new InvalidOperationException("not logged in");
@@ -151,7 +151,7 @@ sealed class Session
 
     void Rpc(byte[] m, Action<Result> emit)
     {
-        var r = new R(m, Skip(m));
+        var r = new ParamReader(m, Skip(m));
         int nl = r.U16();
         string proc = nl == 0xFFFF ? "#" + r.U16() : r.Str(nl);
         r.U16();   // option flags
@@ -173,11 +173,11 @@ sealed class Session
         else db.CallProc(proc, names.Select((n, i) => (n == "" ? null : n, vals[i])).ToList(), emit);
     }
 
-    void Tm(byte[] m)   // transaction-manager request, as SqlConnection.BeginTransaction sends
+    void TransactionRequest(byte[] m)   // transaction-manager request, as SqlConnection.BeginTransaction sends
     {
-        var r = new R(m, Skip(m));
+        var r = new ParamReader(m, Skip(m));
         int req = r.U16();
-        var w = new W();
+        var w = new TokenWriter();
         try
         {
             if (req == 5) r.U8();   // isolation level
@@ -200,7 +200,7 @@ sealed class Session
 }
 
 /// <summary>Reads RPC parameter values (TYPE_INFO followed by the value).</summary>
-sealed class R(byte[] b, int pos)
+sealed class ParamReader(byte[] b, int pos)
 {
     public int Pos = pos;
     public int U8() => b[Pos++];
@@ -275,7 +275,7 @@ sealed class R(byte[] b, int pos)
     {
         0x26 => n switch { 1 => (long)U8(), 2 => (long)(short)U16(), 4 => (long)I32(), _ => I64() },
         0x68 => (long)U8(),
-        0x3B or 0x3E or 0x6D => n == 4 ? (double)BitConverter.ToSingle(Take(4)) : BitConverter.ToDouble(Take(8)),
+        0x3B or 0x3E or 0x6D => n == 4 ? BitConverter.ToSingle(Take(4)) : BitConverter.ToDouble(Take(8)),
         0x3C or 0x7A or 0x6E => n == 4 ? I32() / 10000.0 : ((long)I32() << 32 | (uint)I32()) / 10000.0,
         0x3D or 0x3A or 0x6F => n == 4 ? Y1900.AddDays(U16()).AddMinutes(U16()).ToString(Fmt)
                                        : Y1900.AddDays(I32()).AddMilliseconds(Math.Round((uint)I32() * 10 / 3.0)).ToString(Fmt),
@@ -284,12 +284,12 @@ sealed class R(byte[] b, int pos)
 }
 
 /// <summary>Writes response tokens.</summary>
-sealed class W
+sealed class TokenWriter
 {
     public static readonly byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x00];   // Latin1_General_CI_AS (LCID 1033, sort id 0)
     readonly MemoryStream m = new();
     int lastDone = -1;
-    enum K { I4, I8, Bit, F8, Dec, Dt, Str, StrMax, Bin, BinMax }
+    enum ColumnKind { I4, I8, Bit, F8, Dec, Dt, Str, StrMax, Bin, BinMax }
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
     public void U8(int v) => m.WriteByte((byte)v);
@@ -321,7 +321,7 @@ sealed class W
     {
         if (r.Rows == null) { Done(doneToken, 0x11, 0xC3, r.Count); return; }   // DONE_MORE | DONE_COUNT
         int n = r.Names.Length;
-        var k = new K[n];
+        var k = new ColumnKind[n];
         var scale = new byte[n];
         U8(0x81); U16(n);
         for (int i = 0; i < n; i++)
@@ -330,13 +330,13 @@ sealed class W
             I32(0); U16(0x0009);   // user type; flags: nullable, updateability unknown
             switch (k[i])
             {
-                case K.I4 or K.I8: U8(0x26); U8(k[i] == K.I4 ? 4 : 8); break;
-                case K.Bit: U8(0x68); U8(1); break;
-                case K.F8: U8(0x6D); U8(8); break;
-                case K.Dec: U8(0x6A); U8(17); U8(prec); U8(scale[i]); break;
-                case K.Dt: U8(0x6F); U8(8); break;
-                case K.Str or K.StrMax: U8(0xE7); U16(k[i] == K.Str ? 8000 : 0xFFFF); Raw(Collation); break;
-                default: U8(0xA5); U16(k[i] == K.Bin ? 8000 : 0xFFFF); break;
+                case ColumnKind.I4 or ColumnKind.I8: U8(0x26); U8(k[i] == ColumnKind.I4 ? 4 : 8); break;
+                case ColumnKind.Bit: U8(0x68); U8(1); break;
+                case ColumnKind.F8: U8(0x6D); U8(8); break;
+                case ColumnKind.Dec: U8(0x6A); U8(17); U8(prec); U8(scale[i]); break;
+                case ColumnKind.Dt: U8(0x6F); U8(8); break;
+                case ColumnKind.Str or ColumnKind.StrMax: U8(0xE7); U16(k[i] == ColumnKind.Str ? 8000 : 0xFFFF); Raw(Collation); break;
+                default: U8(0xA5); U16(k[i] == ColumnKind.Bin ? 8000 : 0xFFFF); break;
             }
             string name = r.Names[i].Length > 128 ? r.Names[i][..128] : r.Names[i];
             BStr(name);
@@ -349,7 +349,7 @@ sealed class W
         Done(doneToken, 0x11, 0xC1, r.Rows.Count);
     }
 
-    static K Kind(Result r, int i, out byte prec, out byte scale)
+    static ColumnKind Kind(Result r, int i, out byte prec, out byte scale)
     {
         string d = r.Decl[i].ToLowerInvariant();
         var dm = System.Text.RegularExpressions.Regex.Match(d, @"^\s*(decimal|numeric|money|smallmoney)\s*(?:\(\s*(\d+)\s*(?:,\s*(\d+))?)?");
@@ -369,28 +369,28 @@ sealed class W
             maxStr = Math.Max(maxStr, Text(v).Length);
         }
         if (!str && !bin && !lng && !dbl)   // no values: go by the declared type, else nvarchar
-            return dm.Success ? K.Dec : d.Contains("bigint") ? K.I8 : d.Contains("int") ? K.I4 : d.StartsWith("bit") ? K.Bit
-                : d.Contains("real") || d.Contains("floa") || d.Contains("doub") ? K.F8 : d.Contains("date") ? K.Dt
-                : d.Contains("binary") || d.Contains("blob") || d.Contains("image") ? K.Bin : K.Str;
-        if (bin && !str && !lng && !dbl) return maxBin > 8000 ? K.BinMax : K.Bin;
-        if (!str && !bin) return dm.Success && !big ? K.Dec : dbl ? K.F8 : d.StartsWith("bit") && bits ? K.Bit : i32 ? K.I4 : K.I8;
-        if (!bin && !lng && !dbl && dates && d.Contains("date")) return K.Dt;
-        return maxStr > 4000 ? K.StrMax : K.Str;
+            return dm.Success ? ColumnKind.Dec : d.Contains("bigint") ? ColumnKind.I8 : d.Contains("int") ? ColumnKind.I4 : d.StartsWith("bit") ? ColumnKind.Bit
+                : d.Contains("real") || d.Contains("floa") || d.Contains("doub") ? ColumnKind.F8 : d.Contains("date") ? ColumnKind.Dt
+                : d.Contains("binary") || d.Contains("blob") || d.Contains("image") ? ColumnKind.Bin : ColumnKind.Str;
+        if (bin && !str && !lng && !dbl) return maxBin > 8000 ? ColumnKind.BinMax : ColumnKind.Bin;
+        if (!str && !bin) return dm.Success && !big ? ColumnKind.Dec : dbl ? ColumnKind.F8 : d.StartsWith("bit") && bits ? ColumnKind.Bit : i32 ? ColumnKind.I4 : ColumnKind.I8;
+        if (!bin && !lng && !dbl && dates && d.Contains("date")) return ColumnKind.Dt;
+        return maxStr > 4000 ? ColumnKind.StrMax : ColumnKind.Str;
     }
 
     static string Text(object v) => v is byte[] b ? "0x" + Convert.ToHexString(b) : Convert.ToString(v, Inv);
 
-    void Value(K k, byte scale, object v)
+    void Value(ColumnKind k, byte scale, object v)
     {
         bool nul = v is null or DBNull;
-        if (nul && k < K.Str) { U8(0); return; }
+        if (nul && k < ColumnKind.Str) { U8(0); return; }
         switch (k)
         {
-            case K.I4: U8(4); I32(Convert.ToInt32(v)); break;
-            case K.I8: U8(8); I64(Convert.ToInt64(v)); break;
-            case K.Bit: U8(1); U8(Convert.ToInt64(v) != 0 ? 1 : 0); break;
-            case K.F8: U8(8); I64(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v))); break;
-            case K.Dec:
+            case ColumnKind.I4: U8(4); I32(Convert.ToInt32(v)); break;
+            case ColumnKind.I8: U8(8); I64(Convert.ToInt64(v)); break;
+            case ColumnKind.Bit: U8(1); U8(Convert.ToInt64(v) != 0 ? 1 : 0); break;
+            case ColumnKind.F8: U8(8); I64(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v))); break;
+            case ColumnKind.Dec:
             {
                 var bits = decimal.GetBits(Math.Round(Convert.ToDecimal(v, Inv), scale));
                 var mag = ((BigInteger)(uint)bits[2] << 64 | (BigInteger)(uint)bits[1] << 32 | (uint)bits[0]) * BigInteger.Pow(10, scale - ((bits[3] >> 16) & 0xFF));
@@ -399,7 +399,7 @@ sealed class W
                 U8(17); U8(bits[3] < 0 ? 0 : 1); Raw(b);
                 break;
             }
-            case K.Dt:
+            case ColumnKind.Dt:
             {
                 var t = DateTime.Parse((string)v, Inv);
                 int days = (t.Date - new DateTime(1900, 1, 1)).Days;
@@ -408,17 +408,17 @@ sealed class W
                 U8(8); I32(days); I32((int)ticks);
                 break;
             }
-            case K.Str or K.Bin:
+            case ColumnKind.Str or ColumnKind.Bin:
             {
                 if (nul) { U16(0xFFFF); break; }
-                byte[] b = k == K.Bin ? (byte[])v : Encoding.Unicode.GetBytes(Text(v));
+                byte[] b = k == ColumnKind.Bin ? (byte[])v : Encoding.Unicode.GetBytes(Text(v));
                 U16(b.Length); Raw(b);
                 break;
             }
             default:   // PLP: total length, one chunk, terminator
             {
                 if (nul) { I64(-1); break; }
-                byte[] b = k == K.BinMax ? (byte[])v : Encoding.Unicode.GetBytes(Text(v));
+                byte[] b = k == ColumnKind.BinMax ? (byte[])v : Encoding.Unicode.GetBytes(Text(v));
                 I64(b.Length);
                 if (b.Length > 0) { I32(b.Length); Raw(b); }
                 I32(0);
