@@ -178,16 +178,14 @@ namespace VeldaTor
                                 {
                                     if (result)
                                     {
-                                        System.Drawing.Icon iconAlarm = new System.Drawing.Icon(Properties.Resources.Ignoreable2, 16, 16);
-                                        int i = grdValidity.Rows.Add(description, filepath, iconAlarm);
+                                        int i = grdValidity.Rows.Add(description, filepath, new System.Drawing.Icon(Properties.Resources.Ignoreable2, 16, 16));
                                         // The row Tag holds whether the validation script can be
                                         // ignored. The icon only shows it.
                                         grdValidity.Rows[i].Tag = result;
                                     }
                                     else
                                     {
-                                        System.Drawing.Icon iconAlarm = new System.Drawing.Icon(Properties.Resources.NoIgnorable, 16, 16);
-                                        int i = grdValidity.Rows.Add(description, filepath, iconAlarm);
+                                        int i = grdValidity.Rows.Add(description, filepath, new System.Drawing.Icon(Properties.Resources.NoIgnorable, 16, 16));
                                         grdValidity.Rows[i].Tag = result;
                                     }
                                 }

@@ -396,8 +396,7 @@ namespace VeldaTor
 			if (EnableEdit == true) {
 				if ((grdPreprocess.CurrentCell != null)) {
 					// CurrentCell is null on an empty grid, so removal is skipped there.
-					int index = grdPreprocess.CurrentCell.RowIndex;
-					grdPreprocess.Rows.RemoveAt(index);
+					grdPreprocess.Rows.RemoveAt(grdPreprocess.CurrentCell.RowIndex);
 				}
 			}
 		}
@@ -469,8 +468,7 @@ namespace VeldaTor
 		{
 			if (EnableEdit == true) {
 				if ((grdValidity.CurrentCell != null)) {
-					int index = grdValidity.CurrentCell.RowIndex;
-					grdValidity.Rows.RemoveAt(index);
+					grdValidity.Rows.RemoveAt(grdValidity.CurrentCell.RowIndex);
 				}
 			}
 		}
@@ -479,8 +477,7 @@ namespace VeldaTor
 		{
 			if (EnableEdit == true) {
 				if ((grdPost.CurrentCell != null)) {
-					int index = grdPost.CurrentCell.RowIndex;
-					grdPost.Rows.RemoveAt(index);
+					grdPost.Rows.RemoveAt(grdPost.CurrentCell.RowIndex);
 				}
 			}
 		}
